@@ -8,5 +8,6 @@ public enum GameState{
 	Running,
 	Paused,
 	GameOver,
-	GameLoading
+	GameLoading,
+	None
 }

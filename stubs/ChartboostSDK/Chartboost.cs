@@ -1,0 +1,35 @@
+// Stands in for the Chartboost ads SDK (ChartboostSDK): nothing is ever cached unless a test's own
+// call says so; showing a cached rewarded video raises didCompleteRewardedVideo.
+using System;
+
+namespace ChartboostSDK
+{
+	public class CBLocation
+	{
+		public static readonly CBLocation HomeScreen = new CBLocation("Home Screen");
+		readonly string location;
+		CBLocation(string location) { this.location = location; }
+		public override string ToString() { return location; }
+	}
+
+	public static class Chartboost
+	{
+		/// <summary>Only a test's own call sets these.</summary>
+		public static bool testRewardedVideoCached, testInterstitialCached;
+		public static event Action<CBLocation, int> didCompleteRewardedVideo;
+
+		public static void Create() { }
+		public static void setShouldPauseClickForConfirmation(bool pause) { }
+		public static void setAutoCacheAds(bool autoCache) { }
+		public static void cacheRewardedVideo(CBLocation location) { }
+		public static bool hasRewardedVideo(CBLocation location) { return testRewardedVideoCached; }
+		public static void showRewardedVideo(CBLocation location)
+		{
+			if (!testRewardedVideoCached) return;
+			if (didCompleteRewardedVideo != null) didCompleteRewardedVideo(location, 0);
+		}
+		public static void cacheInterstitial(CBLocation location) { }
+		public static bool hasInterstitial(CBLocation location) { return testInterstitialCached; }
+		public static void showInterstitial(CBLocation location) { if (testInterstitialCached) Console.WriteLine("interstitial shown"); }
+	}
+}
