@@ -43,7 +43,7 @@ public partial class Player
 		foreach (System.Reflection.FieldInfo f in typeof(AudioManager).GetFields().Where(f => f.FieldType == typeof(AudioSource)))
 		{
 			bool music = f.Name == "gameplayMusic" || f.Name == "mainMenuMusic";
-			f.SetValue(am, Sound(f.Name, audio.transform, music || f.Name == "missionSuccessful" ? "music" : "sound", music, !music));
+			f.SetValue(am, Sound(f.Name, audio.transform, music || f.Name == "missionSuccessful" ? "music" : "sound", f.Name == "mainMenuMusic", !music));
 		}
 
 		VelriNorCarSettings settings = Obj("VelriNorCarSettings").Add<VelriNorCarSettings>();
@@ -62,7 +62,7 @@ public partial class Player
 		Obj("GarageCarProperty").Add<GarageCarProperty>();
 		Obj("GamePrefabs").Add<GamePrefabs>().prefabs = GameVariables.carSequence.Select(c => (GameObject)Resources.Load("Garage Cars/N" + c)).ToArray();
 
-		GameObject cam = Obj("Main Camera", null, "MainCamera").At(0f, 10f, -40f);
+		GameObject cam = Obj("MainCamera", null, "MainCamera").At(0f, 10f, -40f);
 		cam.Add<Camera>();
 		cam.Add<CameraAnimate>();
 		cam.Add<RaycastScript>();

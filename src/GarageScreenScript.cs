@@ -113,7 +113,7 @@ public class GarageScreenScript : MonoBehaviour
 			ScreenHandlerMainMenu.instance.EnableLevelSelectionScreen();
 			Game.lastScreen=GameScreens.Garage;
 		}
-		else if (Game.lastScreen==GameScreens.Garage)
+		else if (Game.lastScreen==GameScreens.Menu)
 		{
 			// While the lock is showing, the shown car is not owned, so the index and colour are
 			// reset to currentSelectedCar, taken when the screen was enabled.

@@ -13,6 +13,8 @@ public class MoveAreaHouse : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		if (moveHouse)
+			transform.position = Vector3.Lerp(transform.position, targetPosition, Time.deltaTime * 10);
 	}
 
 	public void SetOffset(float mValue){

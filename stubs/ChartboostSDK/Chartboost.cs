@@ -1,6 +1,7 @@
 // Stands in for the Chartboost ads SDK (ChartboostSDK): nothing is ever cached unless a test's own
 // call says so; showing a cached rewarded video raises didCompleteRewardedVideo.
 using System;
+using UnityEngine;
 
 namespace ChartboostSDK
 {
@@ -12,13 +13,19 @@ namespace ChartboostSDK
 		public override string ToString() { return location; }
 	}
 
-	public static class Chartboost
+	public class Chartboost : MonoBehaviour
 	{
+		static Chartboost instance;
 		/// <summary>Only a test's own call sets these.</summary>
 		public static bool testRewardedVideoCached, testInterstitialCached;
 		public static event Action<CBLocation, int> didCompleteRewardedVideo;
 
-		public static void Create() { }
+		public static void Create()
+		{
+			if (instance != null) return;
+			instance = new GameObject("Chartboost").AddComponent<Chartboost>();
+			DontDestroyOnLoad(instance);
+		}
 		public static void setShouldPauseClickForConfirmation(bool pause) { }
 		public static void setAutoCacheAds(bool autoCache) { }
 		public static void cacheRewardedVideo(CBLocation location) { }

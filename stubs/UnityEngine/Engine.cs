@@ -391,7 +391,7 @@ namespace UnityEngine
 				foreach (object e in (IList)v) n.Add(CopyValue(e, map));
 				return n;
 			}
-			if (v.GetType().IsClass && v.GetType().IsSerializable && a == null && v.GetType().Assembly != typeof(object).Assembly)
+			if (v.GetType().IsClass && v.GetType().IsDefined(typeof(SerializableAttribute), false) && a == null && v.GetType().Assembly != typeof(object).Assembly)
 			{
 				object n = memberwiseClone.Invoke(v, null);
 				map[v] = n;
