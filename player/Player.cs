@@ -263,7 +263,8 @@ public partial class Player
 	{
 		List<Transform> all = Engine.AllObjects().Select(g => g.transform).ToList();
 		Transform found = all.Where(t => PathOf(t) == name || PathOf(t).EndsWith("/" + name) || t.name == name)
-			.OrderBy(t => t.gameObject.activeInHierarchy ? 0 : 1).ThenBy(t => PathOf(t) == name ? 0 : t.name == name ? 1 : 2).FirstOrDefault();
+			.OrderBy(t => t.gameObject.activeInHierarchy ? 0 : 1).ThenBy(t => PathOf(t) == name ? 0 : t.name == name ? 1 : 2)
+			.ThenBy(t => PathOf(t).Count(c => c == '/')).FirstOrDefault();
 		if (found == null) throw new ArgumentException("no object " + name);
 		return found.gameObject;
 	}

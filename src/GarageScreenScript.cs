@@ -315,8 +315,8 @@ public class GarageScreenScript : MonoBehaviour
 		speedSlider.value = TranslatedValueForSpeed (carObject.currentGearRatio);
 		speedSliderMaxValue.anchoredPosition = new Vector2(160*TranslatedValueForSpeed(carObject.maxGearRatio),0f);
 		// The health value is compared as text against the max scaled back to slider units:
-		// maxhealth 80 gives 0.8*100, "80".
-		bool healthCondition = healthSlider.value.ToString()==(ConvertMaxHealthValue(carObject.maxhealth)*100).ToString();
+		// maxhealth 80 gives 0.8*100, rounded so float noise such as 30.000002 still reads "30".
+		bool healthCondition = healthSlider.value.ToString()==Mathf.Round(ConvertMaxHealthValue(carObject.maxhealth)*100).ToString();
 		// Both speed values are rounded to two decimals before comparing, so float noise in the
 		// gear ratio does not keep the upgrade button showing.
 		string temps1 = (Mathf.Round(speedSlider.value*100f)/100f).ToString();
