@@ -146,9 +146,9 @@ public class DamageReceiver : MonoBehaviour {
 				}
 			}
 
-			// Police contacts never cost health. Example: the threshold of 180 is about 13.4 m/s;
+			// Police and pursuit-car contacts never cost health. Example: the threshold of 180 is about 13.4 m/s;
 			// at 20 m/s the damage is sqrt(400) * 0.1 = 2, a fifth of the default 10.
-			if (!mCollision.gameObject.CompareTag("PursuitCar") && velTakenForDamageCalc > damageThreshold) {
+			if (!mCollision.gameObject.CompareTag("PursuitCar") && !mCollision.gameObject.CompareTag("Police") && velTakenForDamageCalc > damageThreshold) {
 				float floatDamge = Mathf.Sqrt (velTakenForDamageCalc) * floatDamageFactor;
 				floatCurrentHealth -= floatDamge;
 

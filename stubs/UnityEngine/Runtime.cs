@@ -145,6 +145,6 @@ namespace UnityEngine
 	public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 	public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
 	public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
+	public class RequireComponent : Attribute { public Type m_Type0; public RequireComponent(Type type) { m_Type0 = type; } }
 	public class ExecuteInEditMode : Attribute { }
 }

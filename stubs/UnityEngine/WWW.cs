@@ -31,7 +31,8 @@ namespace UnityEngine
 			});
 		}
 
-		public bool isDone { get { return request.IsCompleted; } }
+		/// <summary>Waits for the answer (at most the time-out), so a frame sees the request finished.</summary>
+		public bool isDone { get { request.Wait(); return true; } }
 		public string text { get { return request.Result; } }
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
 	}
