@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -30,6 +31,28 @@ public class Harness : IDisposable
 		return output;
 	}
 
+	public const string Hero = "Car07(Clone)";
+
+	/// <summary>Starts on saved prefs and plays a mission from the stage select, as far as its start dialogue.</summary>
+	public Harness Mission(int stage, int mission, string prefs = "", string leaderboard = null)
+	{
+		File.WriteAllText(PrefsFile, "i\tcurrentUnlockedMap\t" + stage + "\ni\tcurrentUnlockedMission\t" + mission +
+			"\ni\tmissionChaseUnlocked\t1\ni\tmissionPursuitUnlocked\t1\n" + prefs);
+		Start(leaderboard);
+		Run("click MainMenuScreen BtnStageSelectScreen");
+		if (mission < 14) Run("click AreaBoards/" + (stage + 1) + " BtnSelectMission AreaBoards/" + (stage + 1) + "/" + (mission + 1));
+		else Run("click AreaBoards/" + (stage + 1) + (stage == 0 ? " BtnStartPoliceChaseLevel" : " BtnStartPursuitLevel"));
+		Run("wait 0.5");
+		return this;
+	}
+
+	/// <summary>Two taps: the full line, then the end of the camera orbit; the game runs.</summary>
+	public Harness Begin()
+	{
+		Run("tap 100 100", "tap 100 100");
+		return this;
+	}
+
 	/// <summary>The value `show` prints for one object.</summary>
 	public string Shown(string path)
 	{
@@ -37,6 +60,12 @@ public class Harness : IDisposable
 			if (line.StartsWith(path + " = ") || line.Contains("/" + path + " = "))
 				return line.Substring(line.IndexOf(" = ") + 3).TrimEnd('\r');
 		return null;
+	}
+
+	public string Pref(string key)
+	{
+		string line = Run("prefs").Split('\n').FirstOrDefault(l => l.StartsWith(key + " = "));
+		return line == null ? null : line.Substring(key.Length + 3);
 	}
 
 	public void Dispose()
