@@ -253,6 +253,7 @@ public partial class Player
 				lights.redLight = Obj("RedLight", police.transform);
 				lights.blueLight = Obj("BlueLight", police.transform);
 				lights.sirenSound = Sound("Siren", police.transform, "sound");
+				lights.sirenSound.loop = true;
 			}
 			if (mission == 14)
 				for (int i = 1; i <= 3; i++)
