@@ -71,6 +71,21 @@ public class GameplayTests
 	}
 
 	[Fact]
+	public void RatingCountsHealthAndTimeAgainstTheirThresholds()
+	{
+		using (Harness h = new Harness().Mission(0, 1).Begin())
+		{
+			float[][] cases = { new[] { 10f, 30f, 3f }, new[] { 9f, 20f, 2f }, new[] { 5f, 40f, 2f }, new[] { 5f, 20f, 1f } };
+			foreach (float[] c in cases)
+			{
+				DamageReceiver.instance.floatCurrentHealth = c[0];
+				GameTimer.instance.currentTime = c[1];
+				Assert.Equal((int)c[2], LevelProperty.instance.ComputePlayerRating());
+			}
+		}
+	}
+
+	[Fact]
 	public void RunningOutOfTimeOrHealthFailsAndBanksOnlyPickedUpCash()
 	{
 		using (Harness h = new Harness().Mission(0, 1).Begin())
@@ -81,6 +96,12 @@ public class GameplayTests
 			Assert.Equal("Mission 2 Failed !", h.Shown("GameOverScreen/Title"));
 			Assert.Equal("50", h.Pref("totalMoney"));
 			Assert.Equal("false\n", h.Run("active NextButton"));
+			h.Run("click GameOverScreen AddMoreCashInInventory");
+			Assert.Equal("true\n", h.Run("active GameOverScreen/NoVideoAds"));
+			UnityEngine.Advertisements.Advertisement.testAdReady = true;
+			h.Run("click GameOverScreen AddMoreCashInInventory");
+			Assert.Equal("550", h.Pref("totalMoney"));
+			Assert.Equal("750 $", h.Shown("GameOverScreen/Cash"));
 			h.Run("click GameOverScreen ButtonGarageScreen", "wait 1");
 			Assert.Equal("true\n", h.Run("active GarageScreen"));
 		}
