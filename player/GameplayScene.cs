@@ -101,6 +101,7 @@ public partial class Player
 		hud.moneyLabel = Label("Money", hud.transform, "0");
 		hud.checkpointLabel = Label("Checkpoints", Ui("CheckpointPanel", hud.transform, false).transform);
 		hud.arrowRect = (RectTransform)Ui("Arrow", hud.transform).transform;
+		hud.arrowRect.gameObject.Add<UITweenRotation>();
 		hud.healthSlider = Bar("Health", hud.transform);
 		hud.healthSlider.gameObject.Add<CanvasGroup>();
 		hud.dropMadeText = Ui("DropMade", hud.transform).Add<Animation>();

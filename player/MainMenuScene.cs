@@ -233,6 +233,12 @@ public partial class Player
 		l.editScreen = Ui("EditScreen", l.transform, false).Add<LBEditScreen>();
 		l.editScreen.nameInput = Ui("Name", l.editScreen.transform).Add<InputField>();
 		l.editScreen.emailInput = Ui("Email", l.editScreen.transform).Add<InputField>();
+		if (!mainMenu)
+		{
+			LBGameOverScreen gameOver = l.gameObject.Add<LBGameOverScreen>();
+			gameOver.socialEntries = l.socialEntries;
+			gameOver.globalEntries = l.globalEntries;
+		}
 		return l.gameObject;
 	}
 
