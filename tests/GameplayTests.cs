@@ -245,17 +245,18 @@ public class GameplayTests
 	{
 		using (Harness h = new Harness().Mission(0, 1).Begin())
 		{
-			h.Run("touch 100 100 0.5");
+			Input.touches = new[] { new Touch { position = new Vector2(100f, 100f), phase = TouchPhase.Stationary } };
+			h.Run("wait 0.5");
+			Assert.Equal(-0.5f, CrossPlatformInputManager.GetAxis("Horizontal"), 1);
+			Input.touches = new[] { new Touch { position = new Vector2(1000f, 100f), phase = TouchPhase.Stationary } };
+			h.Run("wait 2");
+			Assert.Equal(1f, CrossPlatformInputManager.GetAxis("Horizontal"));
+			h.Run("touch 1000 100 0.2");
 			Assert.Equal(0f, CrossPlatformInputManager.GetAxis("Horizontal"));
-			TouchControlScript touch = Object.FindObjectsOfType<TouchControlScript>()[0];
-			Game.SetState(GameState.Running);
 			h.Run("speed " + Harness.Hero + " 20", "wait 0.5");
 			Assert.Equal(0.5f - 0.2f * (20f * 2.24f / 67f), MiniMapScript.instance.zoom, 3);
-			Vector2 blip = ((RectTransform)GameObject.Find("PlayerBlip").transform).anchoredPosition;
-			Assert.Equal(Vector2.zero, blip);
-			Vector2 destination = ((RectTransform)GameObject.Find("DestinationBlip").transform).anchoredPosition;
-			Assert.Equal(64f, destination.magnitude, 2);
-			Assert.NotNull(touch);
+			Assert.Equal(Vector2.zero, ((RectTransform)GameObject.Find("PlayerBlip").transform).anchoredPosition);
+			Assert.Equal(64f, ((RectTransform)GameObject.Find("DestinationBlip").transform).anchoredPosition.magnitude, 2);
 		}
 	}
 }
