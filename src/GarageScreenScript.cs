@@ -106,7 +106,7 @@ public class GarageScreenScript : MonoBehaviour
 	}
 	public void OnBackButtonPressed()
 	{
-		// Coming from stage select returns there; coming from the garage restores the main menu,
+		// Coming from stage select returns there; coming from the menu restores the main menu,
 		// car and camera.
 		if(Game.lastScreen==GameScreens.StageSelect)
 		{
