@@ -40,6 +40,9 @@ public class GarageStoreTests
 			Assert.Equal("6", h.Shown("StarFrame/Text"));
 			h.Run("click GarageScreen BtnLeftPressed");
 			Assert.Equal(1, Game.currentCarIndex);
+			h.Run("key Escape", "click MainMenuScreen BtnGarageScreen", "wait 0.5");
+			Assert.Single(Engine.AllObjects(), g => g.name == "GarageManager");
+			Assert.Equal("true\n", h.Run("active GarageManager"));
 		}
 	}
 
