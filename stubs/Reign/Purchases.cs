@@ -24,7 +24,6 @@ namespace Reign
 	public class InAppPurchaseInfo
 	{
 		public string ID;
-		public string FormattedPrice;
 	}
 
 	public class InAppPurchaseDesc
@@ -58,7 +57,7 @@ namespace Reign
 
 		public void GetProductInfo(Action<InAppPurchaseInfo[], bool> callback)
 		{
-			callback(items.Select(i => new InAppPurchaseInfo { ID = i.ID, FormattedPrice = i.CurrencySymbol + i.Price }).ToArray(), true);
+			callback(items.Select(i => new InAppPurchaseInfo { ID = i.ID }).ToArray(), true);
 		}
 
 		public void AwardInterruptedPurchases(Action<string, bool> callback) { }

@@ -147,14 +147,11 @@ namespace UnityEngine
 		public void SetColor(string n, Color c) { props[n] = c; }
 		public Color GetColor(string n) { object v; return props.TryGetValue(n, out v) ? (Color)v : Color.white; }
 		public void SetFloat(string n, float f) { props[n] = f; }
-		public float GetFloat(string n) { object v; return props.TryGetValue(n, out v) ? (float)v : 0f; }
 		public void SetTextureOffset(string n, Vector2 o) { props[n + "_ST"] = o; }
-		public Vector2 GetTextureOffset(string n) { object v; return props.TryGetValue(n + "_ST", out v) ? (Vector2)v : Vector2.zero; }
 	}
 
 	public class MeshRenderer : Component
 	{
 		public Material sharedMaterial;
-		public Material material { get { return sharedMaterial; } }
 	}
 }

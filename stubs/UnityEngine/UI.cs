@@ -9,7 +9,6 @@ namespace UnityEngine.Events
 	{
 		List<Action> listeners = new List<Action>();
 		public void AddListener(Action a) { listeners.Add(a); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke() { foreach (Action a in listeners.ToArray()) a(); }
 	}
 }
@@ -37,7 +36,6 @@ namespace UnityEngine.UI
 	{
 		public class ButtonClickedEvent : Events.UnityEvent { }
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
-		public bool interactable = true;
 	}
 
 	public class Slider : Behaviour
