@@ -37,11 +37,10 @@ public partial class Player
 	/// <summary>What the start printed.</summary>
 	public string Output { get; private set; }
 
-	/// <summary>A fresh start of the program: static state as at launch, saved prefs read from the file.</summary>
+	/// <summary>A fresh start of the program: every static of the game and the engine as at launch, saved prefs read from the file.</summary>
 	public Player(string prefsFile, string leaderboardUrl = null, int seed = -1)
 	{
 		RestoreStatics();
-		Engine.Reset();
 		Engine.FixedStep += TriggerStays;
 		if (seed >= 0) UnityEngine.Random.InitState(seed);
 		PlayerPrefs.Open(prefsFile);

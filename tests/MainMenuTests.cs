@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -73,10 +72,10 @@ public class MainMenuTests
 		{
 			h.Run("click MainMenuScreen BtnSettingScreen", "wait 0.1");
 			Assert.Contains("play buttonClickSound (muted)", h.Run("click SettingsScreen ToggleMusicButton"));
-			Assert.Equal("-1", Prefs(h, "musicMuted"));
+			Assert.Equal("-1", h.Pref("musicMuted"));
 			Assert.StartsWith("-20.00 ", h.Run("where MusicKnob"));
 			h.Run("click SettingsScreen ToggleMusicButton");
-			Assert.Equal("1", Prefs(h, "musicMuted"));
+			Assert.Equal("1", h.Pref("musicMuted"));
 			h.Run("click SettingsScreen ToggleSoundButton", "click SettingsScreen ToggleQualitySettingButton");
 			Assert.StartsWith("-20.00 ", h.Run("where SoundKnob"));
 			Assert.StartsWith("-20.00 ", h.Run("where QualityKnob"));
@@ -84,7 +83,7 @@ public class MainMenuTests
 			Assert.Contains("open https://twitter.com/", h.Run("click SettingsScreen BtnTwitter"));
 			Assert.Contains("open https://play.google.com/store/search", h.Run("click SettingsScreen BtnMoreGames"));
 			Assert.Contains("open https://play.google.com/store/apps/details", h.Run("click SettingsScreen BtnRateGame"));
-			Assert.Equal("1", Prefs(h, "ratedGame"));
+			Assert.Equal("1", h.Pref("ratedGame"));
 		}
 	}
 
@@ -145,16 +144,10 @@ public class MainMenuTests
 			string output = h.Run("click MainMenuScreen BtnResetSettings", "wait 0.2");
 			Assert.Contains("share ", output);
 			Assert.Equal("0", h.Shown("MainMenuScreen/Money"));
-			Assert.Equal("0", Prefs(h, "totalMoney"));
-			Assert.Equal("1", Prefs(h, "musicMuted"));
-			Assert.Null(Prefs(h, "stars03"));
+			Assert.Equal("0", h.Pref("totalMoney"));
+			Assert.Equal("1", h.Pref("musicMuted"));
+			Assert.Null(h.Pref("stars03"));
 			Assert.Contains(StoreVariables.gameURL.Substring(0, 30), h.Run("click MainMenuScreen BtnSocialShare"));
 		}
-	}
-
-	static string Prefs(Harness h, string key)
-	{
-		string line = h.Run("prefs").Split('\n').FirstOrDefault(l => l.StartsWith(key + " = "));
-		return line == null ? null : line.Substring(key.Length + 3);
 	}
 }

@@ -36,18 +36,6 @@ namespace UnityEngine
 		public static string SceneName(int index) { return scenes[index].Key; }
 		public static int SceneIndex(string name) { return scenes.FindIndex(s => s.Key == name); }
 
-		/// <summary>Clears every object, timer and input, as a fresh start of the program.</summary>
-		public static void Reset()
-		{
-			foreach (GameObject g in objects.ToList()) DestroyNow(g);
-			objects.Clear(); invokes.Clear(); coroutines.Clear(); pendingDestroy.Clear(); delayedDestroy.Clear(); pendingLoads.Clear();
-			scenes.Clear(); prefabBuilders.Clear(); prefabs.Clear();
-			building = prefabMode = quitRequested = false;
-			frame = 0; errors = 0; fixedTime = 0;
-			Time.Reset();
-			Input.Clear();
-		}
-
 		internal static Object LoadPrefab(string path)
 		{
 			GameObject p;

@@ -20,7 +20,6 @@ namespace UnityEngine
 			deltaTime = dt * timeScale;
 			time += deltaTime;
 		}
-		internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0f; timeScale = 1f; }
 	}
 
 	public enum KeyCode { None, Escape, Space }
