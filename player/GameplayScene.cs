@@ -23,6 +23,11 @@ public partial class Player
 		return p;
 	}
 
+	/// <summary>Rolling resistance that the vehicle plug-in applies: 20 m/s drops below 15 within 1.5 s.</summary>
+	const float RollingDrag = 0.2f;
+	/// <summary>The layer of the buildings that hide the hero from the police.</summary>
+	const int BuildingLayer = 8;
+
 	/// <summary>The hero car: vehicle, rigidbody, damage, near-miss box, rotation sensor and the colliders tagged Player.</summary>
 	static GameObject HeroCar(string name)
 	{
@@ -30,6 +35,7 @@ public partial class Player
 		car.Add<BoxCollider>();
 		Rigidbody rb = car.Add<Rigidbody>();
 		rb.mass = 1000f;
+		rb.drag = RollingDrag;
 		VehicleParent vp = car.Add<VehicleParent>();
 		vp.rb = rb;
 		MeshRenderer body = Mesh("Car_Body", car.transform);
@@ -185,7 +191,7 @@ public partial class Player
 		Obj("CarSettings").Add<CarSettingsScript>();
 	}
 
-	/// <summary>A stage: the level data for the chosen mission, start marker, destination, ground, a wall and props,
+	/// <summary>A stage: the level data for the chosen mission, start marker, destination, ground, a wall, props, a building,
 	/// the waypoint network and the cars of the mission.</summary>
 	static void BuildStage(int stage)
 	{
@@ -245,10 +251,16 @@ public partial class Player
 			destination.Add<BoxCollider>().isTrigger = true;
 			destination.Add<CheckpointTrigger>();
 			level.destinationTarget = destination.transform;
+			GameObject building = Obj("Building", level.transform).At(-12.5f, 0f, -2.5f);
+			building.layer = BuildingLayer;
+			building.transform.localScale = new Vector3(15f, 10f, 55f);
+			building.Add<BoxCollider>();
 			for (int i = 1; i <= 2; i++)
 			{
 				PoliceCarController police = PoliceCar("Police" + i, "Police", 30f * (2 * i - 3), -40f * i);
-				police.gameObject.Add<NewChaseFollowAI>().target = hero;
+				NewChaseFollowAI chase = police.gameObject.Add<NewChaseFollowAI>();
+				chase.target = hero;
+				chase.viewBlockMask = new LayerMask { value = 1 << BuildingLayer };
 				police.gameObject.Add<NewDamageReceiverPolice>();
 				LightBlink lights = police.gameObject.Add<LightBlink>();
 				lights.redLight = Obj("RedLight", police.transform);
@@ -266,7 +278,7 @@ public partial class Player
 		}
 
 		FakeCarControlScriptVelocityBased traffic = Obj("TrafficCar1").At(10f, 0f, 60f).Add<FakeCarControlScriptVelocityBased>();
-		traffic.gameObject.Add<Rigidbody>();
+		traffic.gameObject.Add<Rigidbody>().drag = RollingDrag;
 		traffic.gameObject.Add<BoxCollider>();
 		traffic.carBody = Obj("Body", traffic.transform, "CarBody").transform;
 		traffic.carBody.gameObject.Add<BoxCollider>();

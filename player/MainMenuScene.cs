@@ -38,6 +38,9 @@ public partial class Player
 
 	static void BuildMainMenu()
 	{
+		// The canvas wakes first: its handler loads the saved settings that AudioManager.Awake reads.
+		GameObject canvas = Ui("Canvas", null);
+		ScreenHandlerMainMenu screens = canvas.Add<ScreenHandlerMainMenu>();
 		GameObject audio = Obj("AudioManager");
 		AudioManager am = audio.Add<AudioManager>();
 		foreach (System.Reflection.FieldInfo f in typeof(AudioManager).GetFields().Where(f => f.FieldType == typeof(AudioSource)))
@@ -96,8 +99,6 @@ public partial class Player
 		audioButtons.soundLabel = Obj("SoundLabel", audioButtons.transform).Add<GUIText>();
 		audioButtons.musicLabel = Obj("MusicLabel", audioButtons.transform).Add<GUIText>();
 
-		GameObject canvas = Ui("Canvas", null);
-		ScreenHandlerMainMenu screens = canvas.Add<ScreenHandlerMainMenu>();
 		MenuScreenScript menu = Ui("MainMenuScreen", canvas.transform).Add<MenuScreenScript>();
 		screens.mainMenuScreen = menu.gameObject;
 		menu.moneyText = Label("Money", menu.transform);
@@ -152,7 +153,7 @@ public partial class Player
 				if (m < 15) continue;
 				b.Add<Animation>();
 				EndlessMissionButton e = b.Add<EndlessMissionButton>();
-				e.lockSprite = lb.lockSprite;
+				e.lockSprite = Ui("EndlessLock", b.transform);
 				e.btnProperty = (EndlessMissionButton.MissionButtonType)(area - 1);
 			}
 		}

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
 
 public partial class Player
 {
@@ -99,10 +100,10 @@ public partial class Player
 	{
 		string[] a = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (a.Length == 0) return "";
-		return Capture(() => Execute(a));
+		return Capture(() => Execute(a, line.Trim()));
 	}
 
-	void Execute(string[] a)
+	void Execute(string[] a, string line)
 	{
 		switch (a[0])
 		{
@@ -128,6 +129,8 @@ public partial class Player
 					Touch(p, TouchPhase.Stationary, false);
 					Engine.Step(FrameTime);
 				}
+				foreach (CrossPlatformInputManager.VirtualAxis axis in CrossPlatformInputManager.Axes)
+					Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "axis {0} = {1}", axis.name, axis.GetValue));
 				Touch(p, TouchPhase.Ended, false);
 				Engine.Step(FrameTime);
 				Input.touches = new Touch[0];
@@ -148,6 +151,11 @@ public partial class Player
 			case "speed":
 				GameObject car = Find(a[1]);
 				car.GetComponent<Rigidbody>().velocity = car.transform.forward * Float(a[2]);
+				break;
+			case "type":
+				string[] words = line.Split(new[] { ' ' }, 3);
+				Find(a[1]).GetComponent<InputField>().text = words.Length > 2 ? words[2] : "";
+				Engine.Step(FrameTime);
 				break;
 			case "wait":
 				Frames(Float(a[1]));

@@ -172,7 +172,7 @@ public class DamageReceiver : MonoBehaviour {
 
             // Health is clamped at zero. Without an explosion effect, game over is immediate;
             // otherwise it follows 1 second later.
-            if (floatCurrentHealth < 0) {
+            if (floatCurrentHealth <= 0) {
                 floatCurrentHealth = 0;
                 healthBar.value = 0;
                 if (vp.explosionHeroCar && !carExploded) {

@@ -11,13 +11,22 @@ public class AiTests
 	}
 
 	[Fact]
-	public void PoliceCloseInBlinkAndSoundTheSiren()
+	public void PoliceCloseInRouteAroundTheBuildingBlinkAndSoundTheSiren()
 	{
 		using (Harness h = new Harness().Mission(0, 1).Begin())
 		{
 			float before = Distance("Police2", Harness.Hero);
-			h.Run("wait 5");
+			Vector3 wp1 = AllWayPoints.allWPStatic[1].transform.position;
+			List<Vector3> route = new List<Vector3>();
+			for (int i = 0; i < 16; i++)
+			{
+				h.Run("wait 0.5");
+				route.Add(Player.Find("Police1").transform.position);
+			}
 			Assert.True(Distance("Police2", Harness.Hero) < before - 20f);
+			int atWaypoint = route.FindIndex(p => (p - wp1).magnitude < 6f);
+			Assert.True(atWaypoint > 0);
+			Assert.Contains(route.Skip(atWaypoint), p => p.x > wp1.x + 10f && Mathf.Abs(p.z - wp1.z) < 3f);
 			string red = h.Run("active RedLight");
 			h.Run("wait 0.1");
 			Assert.NotEqual(red, h.Run("active RedLight"));

@@ -25,8 +25,9 @@ public class GameplayTests
 			h.Run("tap 100 100");
 			Assert.Equal(GameState.Running, Game.gameState);
 			Assert.Equal("60", h.Shown("HudScreen/Timer"));
-			h.Run("speed " + Harness.Hero + " 20", "wait 1.5");
+			h.Run("speed " + Harness.Hero + " 20", "wait 0.02");
 			Assert.Equal("45", h.Shown("HudScreen/Speed"));
+			h.Run("wait 1.5");
 			Assert.Equal("59", h.Shown("HudScreen/Timer"));
 		}
 	}
@@ -36,9 +37,9 @@ public class GameplayTests
 	{
 		using (Harness h = new Harness().Mission(0, 1).Begin())
 		{
-			h.Run("wait 5", "trigger Destination " + Harness.Hero, "wait 1");
+			h.Run("speed " + Harness.Hero + " 20", "wait 1", "trigger Destination " + Harness.Hero, "wait 1");
 			Assert.StartsWith(GameVariables.levelEndDialogue[1].Substring(0, 5), h.Shown("DialogueScreen/Panel/Line"));
-			h.Run("wait 4");
+			h.Run("wait 6");
 			Assert.Equal("Mission 2 Accomplished !", h.Shown("GameOverScreen/Title"));
 			Assert.Equal("true\ntrue\ntrue\n", h.Run("active Stars/Star1", "active Stars/Star2", "active Stars/Star3"));
 			Assert.Equal("3", h.Pref("stars01"));
@@ -107,7 +108,10 @@ public class GameplayTests
 		}
 		using (Harness h = new Harness().Mission(0, 1).Begin())
 		{
-			Assert.Contains("play explodeSound", h.Run("collide " + Harness.Hero + " Wall 120"));
+			string crashes = "";
+			for (int i = 0; i < 5; i++) crashes = h.Run("wait 5.1", "collide " + Harness.Hero + " Wall 20");
+			Assert.Equal(0f, DamageReceiver.instance.floatCurrentHealth);
+			Assert.Contains("play explodeSound", crashes);
 			h.Run("wait 1.5");
 			Assert.Equal("YOU GOT WASTED.", h.Shown("MessagePanel/Message"));
 			Assert.True(HeroCarProperty.instance.vp.explosionHeroCar.isPlaying);
@@ -243,18 +247,15 @@ public class GameplayTests
 	[Fact]
 	public void TouchSteersTheHorizontalAxisAndTheMinimapFollows()
 	{
-		using (Harness h = new Harness().Mission(0, 1).Begin())
+		using (Harness h = new Harness().Mission(0, 1))
 		{
-			Input.touches = new[] { new Touch { position = new Vector2(100f, 100f), phase = TouchPhase.Stationary } };
-			h.Run("wait 0.5");
-			Assert.Equal(-0.5f, CrossPlatformInputManager.GetAxis("Horizontal"), 1);
-			Input.touches = new[] { new Touch { position = new Vector2(1000f, 100f), phase = TouchPhase.Stationary } };
-			h.Run("wait 2");
-			Assert.Equal(1f, CrossPlatformInputManager.GetAxis("Horizontal"));
-			h.Run("touch 1000 100 0.2");
+			Assert.Equal("axis Horizontal = 0\n", h.Run("touch 100 100 0.5"));
+			h.Begin();
+			Assert.StartsWith("axis Horizontal = -0.5", h.Run("touch 100 100 0.5"));
+			Assert.Equal("axis Horizontal = 1\n", h.Run("touch 1000 100 2"));
 			Assert.Equal(0f, CrossPlatformInputManager.GetAxis("Horizontal"));
 			h.Run("speed " + Harness.Hero + " 20", "wait 0.5");
-			Assert.Equal(0.5f - 0.2f * (20f * 2.24f / 67f), MiniMapScript.instance.zoom, 3);
+			Assert.Equal(0.5f - 0.2f * (HeroCarProperty.instance.vp.velMag * 2.24f / 67f), MiniMapScript.instance.zoom, 3);
 			Assert.Equal(Vector2.zero, ((RectTransform)GameObject.Find("PlayerBlip").transform).anchoredPosition);
 			Assert.Equal(64f, ((RectTransform)GameObject.Find("DestinationBlip").transform).anchoredPosition.magnitude, 2);
 		}

@@ -173,6 +173,7 @@ public class GarageStoreTests
 			h.Run("click MainMenuScreen BtnStageSelectScreen", "wait 0.2");
 			Assert.Equal("false\ntrue\nfalse\nfalse\ntrue\ntrue\n",
 				h.Run("active AreaBoards/1/1/Lock", "active 1/1/Stars/Star2", "active 1/1/Stars/Star3", "active AreaBoards/1/2/Lock", "active AreaBoards/1/3/Lock", "active AreaBoards/2/1/Lock"));
+			Assert.Equal("true\n", h.Run("active AreaBoards/1/15/EndlessLock"));
 			h.Run("click LevelSelectScreen RightBtn", "wait 1");
 			Assert.StartsWith("-849.99 ", h.Run("where AreaBoards"));
 			Assert.Equal("play buttonClickSound\n", h.Run("click AreaBoards/1 BtnSelectMission AreaBoards/1/3"));
@@ -191,10 +192,10 @@ public class GarageStoreTests
 	{
 		using (Harness h = new Harness())
 		{
-			File.WriteAllText(h.PrefsFile, "i\tmissionPursuitUnlocked\t1\ni\tcurrentUnlockedMap\t1\n");
+			File.WriteAllText(h.PrefsFile, "i\tmissionPursuitUnlocked\t1\ni\tmissionChaseUnlocked\t1\ni\tcurrentUnlockedMap\t1\n");
 			h.Start();
 			h.Run("click MainMenuScreen BtnStageSelectScreen", "wait 0.2");
-			Assert.Equal("false\n", h.Run("active AreaBoards/2/15/Lock"));
+			Assert.Equal("false\nfalse\n", h.Run("active AreaBoards/1/15/EndlessLock", "active AreaBoards/2/15/EndlessLock"));
 			h.Run("click AreaBoards/2 BtnStartPursuitLevel");
 			Assert.Equal(14, Game.selectedMission);
 			Assert.Equal(1, Game.selectedStage);

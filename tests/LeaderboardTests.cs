@@ -60,18 +60,18 @@ public class LeaderboardTests : IDisposable
 			Assert.Equal("Rank - 2", h.Shown("LeaderboardScreen/Rank"));
 			h.Run("click LeaderboardScreen BtnEditNameLeaderboard");
 			Assert.StartsWith("\"Player ", h.Shown("EditScreen/Name"));
-			Player.Find("EditScreen/Name").GetComponent<UnityEngine.UI.InputField>().text = "Driver";
-			Player.Find("EditScreen/Email").GetComponent<UnityEngine.UI.InputField>().text = "driver@example.com";
-			h.Run("click EditScreen ButtonLogin", "wait 0.1");
-			Assert.Equal("Driver", VelrinorBoard.PlayerName);
+			h.Run("type EditScreen/Name Night Driver", "type EditScreen/Email driver@example.com", "click EditScreen ButtonLogin", "wait 0.1");
+			Assert.Equal("Night Driver", VelrinorBoard.PlayerName);
 			Assert.Equal("driver@example.com", VelrinorBoard.EmailId);
 			Assert.Contains("scores page leaderboard1", h.Run("click LeaderboardScreen OnMoreButtonPressed"));
+			h.Start(Url).Run("wait 0.1", "click MainMenuScreen BtnLeaderboardScreen", "wait 0.2", "click LeaderboardScreen BtnEditNameLeaderboard");
+			Assert.Equal("\"Night Driver\"", h.Shown("EditScreen/Name"));
+			Assert.Equal("driver@example.com", VelrinorBoard.EmailId);
 		}
 		using (Harness h = new Harness().Start(Url))
 		{
-			h.Run("wait 0.1");
-			Assert.Equal("Driver", VelrinorBoard.PlayerName);
-			Assert.Equal("driver@example.com", VelrinorBoard.EmailId);
+			h.Run("wait 0.1", "click MainMenuScreen BtnLeaderboardScreen", "wait 0.2", "click LeaderboardScreen DownArrow", "wait 0.1");
+			Assert.Contains("Name = Night Driver\n", h.Run("show GlobalList"));
 		}
 	}
 

@@ -73,6 +73,8 @@ public class MainMenuTests
 			h.Run("click MainMenuScreen BtnSettingScreen", "wait 0.1");
 			Assert.Contains("play buttonClickSound (muted)", h.Run("click SettingsScreen ToggleMusicButton"));
 			Assert.Equal("-1", h.Pref("musicMuted"));
+			Assert.StartsWith("play mainMenuMusic (muted)", h.Start().StartOutput);
+			h.Run("click MainMenuScreen BtnSettingScreen", "wait 0.1");
 			Assert.StartsWith("-20.00 ", h.Run("where MusicKnob"));
 			h.Run("click SettingsScreen ToggleMusicButton");
 			Assert.Equal("1", h.Pref("musicMuted"));

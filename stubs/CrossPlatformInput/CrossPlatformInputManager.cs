@@ -17,6 +17,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 			public void Remove() { axes.Remove(name); }
 		}
 
+		public static IEnumerable<VirtualAxis> Axes { get { return axes.Values; } }
 		public static bool AxisExists(string name) { return axes.ContainsKey(name); }
 		public static void RegisterVirtualAxis(VirtualAxis axis) { axes[axis.name] = axis; }
 		public static VirtualAxis VirtualAxisReference(string name) { return axes[name]; }

@@ -1,6 +1,7 @@
 // Stands in for the Unity engine's built-in components (UnityEngine): Camera, Rigidbody, colliders
 // and collisions, AudioSource, Animation, ParticleSystem, Material and MeshRenderer. No renderer and
-// no physics solver: a rigidbody only moves by its velocity; the player delivers contacts.
+// no physics solver: a rigidbody only slows by its drag and moves by its velocity; the player
+// delivers contacts; a linecast is blocked only by solid box colliders, as boxes of position ± scale/2.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,6 +26,7 @@ namespace UnityEngine
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
 		public float mass = 1f;
+		public float drag;
 		bool sleeping;
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
@@ -36,6 +38,7 @@ namespace UnityEngine
 		internal void Step(float dt)
 		{
 			if (sleeping) return;
+			velocity *= Mathf.Max(0f, 1f - drag * dt);
 			transform.position += velocity * dt;
 			if (angularVelocity.sqrMagnitude > 0f)
 				transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
@@ -81,8 +84,33 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		/// <summary>No blocking geometry exists without a physics solver.</summary>
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { return false; }
+		/// <summary>True when the segment crosses a solid box collider on a layer of the mask.</summary>
+		public static bool Linecast(Vector3 start, Vector3 end, int layerMask)
+		{
+			return Object.FindObjectsOfType<BoxCollider>().Any(b => !b.isTrigger && (layerMask & 1 << b.gameObject.layer) != 0 && Crosses(b.transform, start, end));
+		}
+
+		/// <summary>Clips the segment against the box's three slabs; it crosses when some part is left.</summary>
+		static bool Crosses(Transform box, Vector3 start, Vector3 end)
+		{
+			Vector3 half = box.lossyScale * 0.5f;
+			float[] s = { start.x, start.y, start.z }, d = { end.x - start.x, end.y - start.y, end.z - start.z };
+			float[] lo = { box.position.x - half.x, box.position.y - half.y, box.position.z - half.z };
+			float[] hi = { box.position.x + half.x, box.position.y + half.y, box.position.z + half.z };
+			float enter = 0f, exit = 1f;
+			for (int i = 0; i < 3; i++)
+			{
+				if (d[i] == 0f)
+				{
+					if (s[i] < lo[i] || s[i] > hi[i]) return false;
+					continue;
+				}
+				float t1 = (lo[i] - s[i]) / d[i], t2 = (hi[i] - s[i]) / d[i];
+				enter = Math.Max(enter, Math.Min(t1, t2));
+				exit = Math.Min(exit, Math.Max(t1, t2));
+			}
+			return enter <= exit;
+		}
 	}
 
 	public class AudioClip : Object

@@ -70,7 +70,7 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, object> values = new Dictionary<string, object>();
-		static string file;
+		internal static string file;
 
 		public static void Open(string path)
 		{
@@ -130,13 +130,13 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		/// <summary>Stable per machine.</summary>
+		/// <summary>Stable per device: this machine with the prefs file that stands for the device's storage.</summary>
 		public static string deviceUniqueIdentifier
 		{
 			get
 			{
 				using (var sha = System.Security.Cryptography.SHA1.Create())
-					return BitConverter.ToString(sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName + Environment.UserName))).Replace("-", "").ToLowerInvariant();
+					return BitConverter.ToString(sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName + Environment.UserName + PlayerPrefs.file))).Replace("-", "").ToLowerInvariant();
 			}
 		}
 	}
