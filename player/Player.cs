@@ -98,9 +98,10 @@ public partial class Player
 	/// <summary>Runs one command line and returns what it printed.</summary>
 	public string Run(string line)
 	{
-		string[] a = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		line = line.Trim();
+		string[] a = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (a.Length == 0) return "";
-		return Capture(() => Execute(a, line.Trim()));
+		return Capture(() => Execute(a, line));
 	}
 
 	void Execute(string[] a, string line)
@@ -153,8 +154,9 @@ public partial class Player
 				car.GetComponent<Rigidbody>().velocity = car.transform.forward * Float(a[2]);
 				break;
 			case "type":
-				string[] words = line.Split(new[] { ' ' }, 3);
-				Find(a[1]).GetComponent<InputField>().text = words.Length > 2 ? words[2] : "";
+				// The text is the rest of the line after the object's name, spaces kept.
+				int end = line.IndexOf(a[1], a[0].Length, StringComparison.Ordinal) + a[1].Length;
+				Find(a[1]).GetComponent<InputField>().text = end < line.Length ? line.Substring(end + 1) : "";
 				Engine.Step(FrameTime);
 				break;
 			case "wait":

@@ -74,7 +74,7 @@ namespace UnityEngine
 
 		public static void Open(string path)
 		{
-			file = path;
+			file = path == null ? null : Path.GetFullPath(path);
 			values.Clear();
 			if (path == null || !File.Exists(path)) return;
 			foreach (string line in File.ReadAllLines(path))
