@@ -39,9 +39,8 @@ public class AudioManager : MonoBehaviour
         else if (level == 2)
         {
             PlayGameplaySTK();
-            // Only mutes; when sound is on this returns early and leaves the gameplay scene's
-            // sources as they are.
-            MuteGamePlay();
+            // Sets every source in the scene to match the setting, as a later load of gameplay does.
+            MuteGamePlayWhenAudioIsStopped();
         }
 
         previousLevel = level;

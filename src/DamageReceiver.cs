@@ -81,22 +81,24 @@ public class DamageReceiver : MonoBehaviour {
         // Multiplying by 2.23694 converts metres per second to miles per hour, so the bands below
         // are in mph.
         float mSpeed = vp.velMag * 2.23694f;
-		if(mSpeed>45){
-			smoke.maxParticles = 100;
-		}else if(mSpeed>20){
-			smoke.maxParticles = 50;
-		}else if(mSpeed>10){
-			smoke.maxParticles = 30;
-		}else {
-			smoke.maxParticles = 5;
+		if(smoke){
+			if(mSpeed>45){
+				smoke.maxParticles = 100;
+			}else if(mSpeed>20){
+				smoke.maxParticles = 50;
+			}else if(mSpeed>10){
+				smoke.maxParticles = 30;
+			}else {
+				smoke.maxParticles = 5;
+			}
 		}
 
         if (healthBar) {
             healthBar.value = Mathf.Lerp(healthBar.value, HealthDamageRatio, Time.deltaTime * 3);
         }
 
-        // Falling below y = -5 destroys the car. carExploded stops the explosion and game over
-        // from repeating every frame.
+        // Falling below y = -5 destroys the car; without an explosion effect game over is
+        // immediate. carExploded stops the explosion and game over from repeating every frame.
         if (transform.position.y < -5) {
             floatCurrentHealth = 0;
             healthBar.value = 0;
@@ -105,6 +107,10 @@ public class DamageReceiver : MonoBehaviour {
                 vp.explosionHeroCar.Play();
                 carExploded = true;
                 Invoke("invokeGameOver", 1);
+            }
+            else if (vp.explosionHeroCar == null && !carExploded) {
+                carExploded = true;
+                invokeGameOver();
             }
         }
     }

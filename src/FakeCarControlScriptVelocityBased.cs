@@ -179,10 +179,12 @@ public class FakeCarControlScriptVelocityBased : MonoBehaviour
         // skipped.
         if (hitCounter <= 0)
         {
-            if (currentSpeed != (STOP_ACCELERATION ? targetSpeed / 3 : targetSpeed))
+            // Drives along the facing direction and never lets the car gain upward speed; the
+            // write is skipped only when the car already moves so.
+            Vector3 driveVelocity = new Vector3(transform.forward.normalized.x * currentSpeed, rb.velocity.y > 0 ? 0 : rb.velocity.y, transform.forward.normalized.z * currentSpeed);
+            if (rb.velocity != driveVelocity)
             {
-                // Drives along the facing direction and never lets the car gain upward speed.
-                rb.velocity = new Vector3(transform.forward.normalized.x * currentSpeed, rb.velocity.y > 0 ? 0 : rb.velocity.y, transform.forward.normalized.z * currentSpeed);
+                rb.velocity = driveVelocity;
             }
             if(!STOP_ACCELERATION)
             {
@@ -217,7 +219,7 @@ public class FakeCarControlScriptVelocityBased : MonoBehaviour
                     }
                     else
                     {
-                        rb.angularVelocity.Set(0, 0, 0);
+                        rb.angularVelocity = new Vector3(0, 0, 0);
                         startCounter = 0;
                     }
                 }

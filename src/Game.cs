@@ -175,9 +175,9 @@ public class Game
 	/// </summary>
 	public static void SetState(GameState mGameState)
 	{
+		lastState = gameState;
 		gameState = mGameState;
 		GameManager.instance.gameState = mGameState;
-		lastState = gameState;
 	}
 	
 	public static void SaveCarIndexValue()

@@ -190,10 +190,10 @@ public class GameManager : MonoBehaviour
         instance = null;
     }
 
-    void OnApplicationResume(bool status)
+    void OnApplicationPause(bool status)
     {
         // Losing focus or pausing the app pauses the game, except once it is already over.
-        if (!status)
+        if (status)
         {
             if (Game.gameState == GameState.GameOver)
                 return;

@@ -141,9 +141,9 @@ public class GameoverScreen : MonoBehaviour
 
     public void ButtonRestart()
     {
-        // A win already moved the selection forward, so restart steps it back, also across a stage
-        // boundary to mission 13.
-        if (!GameManager.instance.isGameOver)
+        // A win that moved the selection forward is stepped back, also across a stage boundary to
+        // mission 13; the last mission of the last stage stays selected.
+        if (!GameManager.instance.isGameOver && Game.selectedMission != LevelsMissionManager.instance.currentMission)
         {
             if (Game.selectedStage > 0 && Game.selectedMission == 0)
             {
@@ -235,8 +235,9 @@ public class GameoverScreen : MonoBehaviour
         AudioManager.instance.buttonClickSound.Play();
         if (Chartboost.hasRewardedVideo(CBLocation.HomeScreen))
         {
-            // The handler removes itself once it runs, so each rewarded video pays the 500 only
-            // once.
+            // The handler removes itself once it runs, and one left by a video closed early is
+            // removed first, so each rewarded video pays the 500 only once.
+            Chartboost.didCompleteRewardedVideo -= HandledidCompleteRewardedVideo;
             Chartboost.didCompleteRewardedVideo += HandledidCompleteRewardedVideo;
             Chartboost.showRewardedVideo(CBLocation.HomeScreen);
         }

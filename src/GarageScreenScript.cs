@@ -270,7 +270,7 @@ public class GarageScreenScript : MonoBehaviour
 				SetPaintOnCar(selectedPaint);
 			}
 		}
-		else
+		else if(Game.totalMoney-500>=0)
 		{
 			Game.totalMoney-=500;
 			RefreshMoneyText();
@@ -527,7 +527,9 @@ public class GarageScreenScript : MonoBehaviour
 		// when neither has a video ready.
 		if(Chartboost.hasRewardedVideo(CBLocation.HomeScreen))
 		{
-			// The handler removes itself after one reward, so each showing grants one star.
+			// The handler removes itself after one reward, and one left by a video closed early is
+			// removed first, so each showing grants one star.
+			Chartboost.didCompleteRewardedVideo -= HandledidCompleteRewardedVideo;
 			Chartboost.didCompleteRewardedVideo += HandledidCompleteRewardedVideo;
 			Chartboost.showRewardedVideo(CBLocation.HomeScreen);
 			return;

@@ -18,9 +18,10 @@ public class HeroCarProperty : MonoBehaviour {
         // Sets the shared material, so every renderer using it changes colour.
         carBoyMesh.sharedMaterial.SetColor("_Color", GameVariables.gvCarColor);
         carBoyMesh.sharedMaterial.SetColor("_Color_Temp", GameVariables.gvCarColor);
-        // The wheel mesh is expected two children below wheels[0].
-        vp.wheels [0].transform.GetChild(0).transform.GetChild(0).
-        GetComponent<MeshRenderer>().sharedMaterial.SetTextureOffset("_MainTex", new Vector2(GameVariables.gvWheelOffset, 0));
+        // Each wheel mesh is expected two children below its wheel.
+        foreach (Wheel wheel in vp.wheels)
+            wheel.transform.GetChild(0).transform.GetChild(0).
+            GetComponent<MeshRenderer>().sharedMaterial.SetTextureOffset("_MainTex", new Vector2(GameVariables.gvWheelOffset, 0));
     }
 
     void Update() {

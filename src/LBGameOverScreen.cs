@@ -47,10 +47,8 @@ public class LBGameOverScreen : MonoBehaviour
 
 	public void ButtonSocialClicked()
 	{
-		// Both lists are activated together here, unlike BtnGlobalClicked, which hides the social
-		// list.
 		socialEntries [0].transform.parent.gameObject.SetActive (true);
-		globalEntries [0].transform.parent.gameObject.SetActive (true);
+		globalEntries [0].transform.parent.gameObject.SetActive (false);
 	}
 
 	public void BtnGlobalClicked()

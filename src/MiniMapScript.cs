@@ -84,7 +84,7 @@ public class MiniMapScript : MonoBehaviour {
 	public Vector3 GetTransformRotation(Vector3 mRotation)
 	{
 		if (lockMapRotation)
-			return new Vector3 (0f, 0f, mRotation.y);
+			return new Vector3 (0f, 0f, -mRotation.y);
 		else
 			return new Vector3 (0f, 0f, target.eulerAngles.y - mRotation.y);
 	}

@@ -162,9 +162,9 @@ public class NewChaseFollowAI : MonoBehaviour
 					// with the current speed fraction: at half speed and 60 fps, t ≈ 1/60*5*0.5 ≈
 					// 0.04.
 					tr.rotation = Quaternion.Slerp (tr.rotation, Quaternion.LookRotation(targetDirection.normalized * Time.deltaTime, GlobalControl.worldUpDir), Time.deltaTime*5f*(vp.currentSpeed/vp.maxSpeed));
-					// Abs means headings within about 26° of straight ahead or straight behind
-					// keep full speed. Anything between is halved.
-					if (System.Math.Abs (Vector3.Dot (targetDirection.normalized, tr.forward)) < 0.9f && !vp.heroCarNearBy) {
+					// Headings within about 26° of straight ahead keep full speed. Anything
+					// wider, up to straight behind, is halved.
+					if (Vector3.Dot (targetDirection.normalized, tr.forward) < 0.9f && !vp.heroCarNearBy) {
 						vp.targetSpeed = vp.maxSpeed / 2f;
 					}
 				}
@@ -173,12 +173,14 @@ public class NewChaseFollowAI : MonoBehaviour
 				float distancei = direction.sqrMagnitude;
 				float distance = (tr.position - target.position).sqrMagnitude;
 				// Both sides are squared distances. At a target speed of 20 the limit is 1600,
-				// about 40 units; a stationary target gives 600, about 24.5 units.
-				if ( distancei < 1000 * targetBody.velocity.magnitude/20f + 600 || distance < 1000 * targetBody.velocity.magnitude/20f + 600 ) {
+				// about 40 units; a stationary target, or one without a rigidbody, gives 600, about
+				// 24.5 units.
+				float targetBodySpeed = targetBody ? targetBody.velocity.magnitude : 0f;
+				if ( distancei < 1000 * targetBodySpeed/20f + 600 || distance < 1000 * targetBodySpeed/20f + 600 ) {
 					distance = (tr.position - target.position).sqrMagnitude;
 					// True when this car sits within about 18° of the target's forward axis, i.e.
 					// in its path.
-					if (Vector3.Dot(targetBody.transform.forward, (tr.position - target.position).normalized) > 0.95f) {
+					if (Vector3.Dot(target.root.forward, (tr.position - target.position).normalized) > 0.95f) {
 						vp.targetSpeed = 0f;
 						vp.heroCarNearBy = true;
 					} else {
@@ -210,7 +212,7 @@ public class NewChaseFollowAI : MonoBehaviour
 					targetDirection.y = 0f;
 					// The extra 0.01 lets a stopped car still turn slowly toward a waypoint.
 					tr.rotation = Quaternion.Slerp (tr.rotation, Quaternion.LookRotation(targetDirection.normalized * Time.deltaTime, GlobalControl.worldUpDir), Time.deltaTime*5f*(vp.currentSpeed/vp.maxSpeed+0.01f));
-					if (System.Math.Abs (Vector3.Dot (targetDirection.normalized, tr.forward)) < 0.9f) {
+					if (Vector3.Dot (targetDirection.normalized, tr.forward) < 0.9f) {
 						vp.targetSpeed = vp.maxSpeed / 2f;
 					}
 				}
@@ -294,10 +296,10 @@ public class NewChaseFollowAI : MonoBehaviour
 
     public void getNextTargetPoint(){
         getNearestPointList(target.position);
-		// Take the first of the ten nearest waypoints with a clear line to the target. If none is
-		// clear, the nearest one is used.
+		// Take the first of the ten nearest waypoints (fewer when fewer exist) with a clear line to
+		// the target. If none is clear, the nearest one is used.
 		VehicleWaypoint wayPointCar1 = nearestPointHPList.Length>0?nearestPointHPList[0]:null;
-		for (int x = 0; x < nearestPointHPList.Length; x++) {
+		for (int x = 0; x < nearestPointHPList.Length && nearestPointHPList[x] != null; x++) {
 			if(!Physics.Linecast (target.position, nearestPointHPList[x].transform.position, viewBlockMask)){
 				wayPointCar1 = nearestPointHPList[x];
 				break;
@@ -305,7 +307,7 @@ public class NewChaseFollowAI : MonoBehaviour
 		}
 		getNearestPointList1(tr.position);
 		VehicleWaypoint wayPointCar2 = nearestPointPPList.Length>0?nearestPointPPList[0]:null;
-		for (int x = 0; x < nearestPointHPList.Length; x++) {
+		for (int x = 0; x < nearestPointPPList.Length && nearestPointPPList[x] != null; x++) {
 			if(!Physics.Linecast (tr.position, nearestPointPPList[x].transform.position, viewBlockMask)){
 				wayPointCar2 = nearestPointPPList[x];
 				break;

@@ -16,16 +16,17 @@ public class NewPoliceCarRotationHandler : MonoBehaviour
     {
         if (mCollider.gameObject.CompareTag("Police"))
         {
-            // A Police collider also reaches the last lines below, so the obstacle rule overwrites
-            // this turn side and acceleration stops.
-            vp.chaseTurnDirectionClockWise = Mathf.Sign(Vector3.Cross(vp.transform.forward, gameObject.transform.forward).y) < 0 ? true : false;
+            // Another police car sets the turn side from its heading; the obstacle rule below is
+            // skipped, and OnTriggerStay stops acceleration.
+            vp.chaseTurnDirectionClockWise = Mathf.Sign(Vector3.Cross(vp.transform.forward, mCollider.gameObject.transform.forward).y) < 0 ? true : false;
             vp.hitCounter = 5;
+            return;
         }
 
 
-        // The player's car, wheel colliders and the hero car never stop acceleration. The player's
-        // rearcollider only flags heroCarAvoidBump.
-        if (mCollider.gameObject.CompareTag("Player") || mCollider.gameObject.name.Contains("Rim Collider") || mCollider.gameObject.CompareTag("HeroCar"))
+        // The destination, the player's car, wheel colliders and the hero car never stop
+        // acceleration. The player's rearcollider only flags heroCarAvoidBump.
+        if (mCollider.gameObject.CompareTag("Destination") || mCollider.gameObject.CompareTag("Player") || mCollider.gameObject.name.Contains("Rim Collider") || mCollider.gameObject.CompareTag("HeroCar"))
         {
             if (mCollider.gameObject.CompareTag("Player") && mCollider.gameObject.name.Equals("rearcollider"))
             {

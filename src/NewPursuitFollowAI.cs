@@ -110,9 +110,8 @@ public class NewPursuitFollowAI : MonoBehaviour
             {
                 if (targetsWayPointPath[targetWaypointReachedIndex].pointOptions.Length > 0)
                 {
-                    // The int Random.Range excludes its max, so the last option is never picked
-                    // unless it is the only one; Range(0, 0) returns 0.
-                    target = targetsWayPointPath[targetWaypointReachedIndex].pointOptions[Random.Range(0, targetsWayPointPath[targetWaypointReachedIndex].pointOptions.Length - 1)];
+                    // The int Random.Range excludes its max, so any of the options may be picked.
+                    target = targetsWayPointPath[targetWaypointReachedIndex].pointOptions[Random.Range(0, targetsWayPointPath[targetWaypointReachedIndex].pointOptions.Length)];
                 }
             }
         }
@@ -182,7 +181,7 @@ public class NewPursuitFollowAI : MonoBehaviour
 
                     tr.rotation = Quaternion.Slerp(tr.rotation, Quaternion.LookRotation(toOther.normalized * Time.deltaTime, GlobalControl.worldUpDir), Time.deltaTime * 5f * (vp.currentSpeed / vp.maxSpeed));
 
-                    if (Mathf.Abs(Vector3.Dot(toOther.normalized, tr.forward)) < 0.9f && vp.pursuitCarSpeedIncreaseCounter <= 0)
+                    if (Vector3.Dot(toOther.normalized, tr.forward) < 0.9f && vp.pursuitCarSpeedIncreaseCounter <= 0)
                     {
                         vp.targetSpeed = vp.maxSpeed / 5;
                     }
@@ -195,7 +194,7 @@ public class NewPursuitFollowAI : MonoBehaviour
                     {
                         if (targetsWayPointPath[targetWaypointReachedIndex].pointOptions.Length > 0)
                         {
-                            target = targetsWayPointPath[targetWaypointReachedIndex].pointOptions[Random.Range(0, targetsWayPointPath[targetWaypointReachedIndex].pointOptions.Length - 1)];
+                            target = targetsWayPointPath[targetWaypointReachedIndex].pointOptions[Random.Range(0, targetsWayPointPath[targetWaypointReachedIndex].pointOptions.Length)];
                         }
                         targetPoint = null;
                         targetWaypointReachedIndex++;
@@ -275,7 +274,7 @@ public class NewPursuitFollowAI : MonoBehaviour
                             {
                                 if (targetsWayPointPath[targetWaypointReachedIndex].pointOptions.Length > 0)
                                 {
-                                    target = targetsWayPointPath[targetWaypointReachedIndex].pointOptions[Random.Range(0, targetsWayPointPath[targetWaypointReachedIndex].pointOptions.Length - 1)];
+                                    target = targetsWayPointPath[targetWaypointReachedIndex].pointOptions[Random.Range(0, targetsWayPointPath[targetWaypointReachedIndex].pointOptions.Length)];
                                 }
                                 targetPoint = null;
                                 targetWaypointReachedIndex++;
@@ -377,10 +376,9 @@ public class NewPursuitFollowAI : MonoBehaviour
                     var toOther = targetPoint.transform.position - tr.position;
                     toOther.y = 0;
 
-                    // |dot| < 0.95 means more than about 18 degrees off the line, so a point 30
-                    // degrees aside (0.87) halves targetSpeed. With Abs, a point straight behind
-                    // counts as aligned.
-                    if (Mathf.Abs(Vector3.Dot(toOther.normalized, tr.forward)) < 0.95f && vp.pursuitCarSpeedIncreaseCounter <= 0)
+                    // dot < 0.95 means more than about 18 degrees off the line, so a point 30
+                    // degrees aside (0.87) or behind halves targetSpeed.
+                    if (Vector3.Dot(toOther.normalized, tr.forward) < 0.95f && vp.pursuitCarSpeedIncreaseCounter <= 0)
                     {
                         vp.targetSpeed = vp.maxSpeed / 2;
                     }

@@ -384,13 +384,13 @@ public class PoliceCarController : MonoBehaviour
         }
         if (mCollision.gameObject.CompareTag("Police"))
         {
-            chaseTurnDirectionClockWise = Mathf.Sign(Vector3.Cross(transform.forward, gameObject.transform.forward).y) <= 0 ? true : false;
+            chaseTurnDirectionClockWise = Mathf.Sign(Vector3.Cross(transform.forward, mCollision.gameObject.transform.forward).y) <= 0 ? true : false;
 
             hitCounter = 5;
 
             if (mCollision.contacts[0].thisCollider.name.Equals("frontCollider"))
             {
-                Rigidbody policeRb = rb;
+                Rigidbody policeRb = mCollision.rigidbody;
                 rb.velocity = policeRb.velocity = new Vector3(0, 0, 0);
                 hitCounter = 25;
             }

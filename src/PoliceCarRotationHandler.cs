@@ -22,9 +22,8 @@ public class PoliceCarRotationHandler : MonoBehaviour {
 
     private void OnTriggerStay(Collider mCollider)
     {
-        // Unlike enter, a Ground contact also sets the stop here, because the OR applies the
-        // Ground check outside the exclusion group.
-        if ( ( !mCollider.gameObject.CompareTag("Destination") && !mCollider.gameObject.CompareTag("Player") && !mCollider.gameObject.name.Contains("Rim Collider") ) || mCollider.gameObject.CompareTag ("Ground")) {
+        // The same colliders as in enter, Ground among them, never set the stop.
+        if ( ( !mCollider.gameObject.CompareTag("Destination") && !mCollider.gameObject.CompareTag("Player") && !mCollider.gameObject.name.Contains("Rim Collider") ) && !mCollider.gameObject.CompareTag ("Ground")) {
             vp.STOP_ACCELERATION = true;
         }
     }

@@ -93,7 +93,7 @@ public class RotationScript : MonoBehaviour
             reducedTorque = 0f;
             reducedTorqueFactor = 8f;
         }
-        else if (mCollision.transform.parent.name.Equals("Pavement"))
+        else if (mCollision.transform.parent != null && mCollision.transform.parent.name.Equals("Pavement"))
         {
             reducedTorque = 0f;
             reducedTorqueFactor = 8f;
@@ -107,7 +107,7 @@ public class RotationScript : MonoBehaviour
             reducedTorque = 1f;
             reducedTorqueFactor = 1.5f;
         }
-        else if (mCollision.transform.parent.name.Equals("Pavement"))
+        else if (mCollision.transform.parent != null && mCollision.transform.parent.name.Equals("Pavement"))
         {
             reducedTorque = 1f;
             reducedTorqueFactor = 1.5f;
@@ -121,7 +121,7 @@ public class RotationScript : MonoBehaviour
             reducedTorque = 0f;
             reducedTorqueFactor = 8f;
         }
-        else if (mCollision.transform.parent.name.Equals("Pavement"))
+        else if (mCollision.transform.parent != null && mCollision.transform.parent.name.Equals("Pavement"))
         {
             reducedTorque = 0f;
             reducedTorqueFactor = 8f;

@@ -92,9 +92,11 @@ public class StoreScreenScript : MonoBehaviour {
 	public void ButtonWatchVideoAd()
 	{
         // Tries Chartboost first, then Unity Ads, and shows a popup if neither has a video ready.
-        // The Chartboost handler is added just before showing.
+        // The Chartboost handler is added just before showing, once only, even if an earlier
+        // video was closed before it completed.
         if (Chartboost.hasRewardedVideo(CBLocation.HomeScreen))
         {
+            Chartboost.didCompleteRewardedVideo -= HandledidCompleteRewardedVideo;
             Chartboost.didCompleteRewardedVideo += HandledidCompleteRewardedVideo;
             Chartboost.showRewardedVideo(CBLocation.HomeScreen);
         }

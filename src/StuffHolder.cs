@@ -136,6 +136,7 @@ public class StuffHolder : MonoBehaviour
 		Material mat = carObject.transform.Find ("Car_Body").GetComponent<MeshRenderer> ().sharedMaterial as Material;
 		mat.SetColor ("_Color_Temp", GameVariables.gvCarColor);
 		mat.SetColor ("_Color", GameVariables.gvCarColor);
-		carObject.transform.Find ("Wheel_FL").GetComponent<MeshRenderer> ().sharedMaterial.SetTextureOffset ("_MainTex", new Vector2 (GameVariables.gvWheelOffset, 0));
+		foreach (string wheel in new[] { "Wheel_FL", "Wheel_FR", "Wheel_RR", "Wheel_RL" })
+			carObject.transform.Find (wheel).GetComponent<MeshRenderer> ().sharedMaterial.SetTextureOffset ("_MainTex", new Vector2 (GameVariables.gvWheelOffset, 0));
 	}
 }

@@ -48,6 +48,16 @@ public class UITweenPosition : MonoBehaviour
 		deltaPosition = toPosition - startPosition;
 	}
 
+	void Update ()
+	{
+		// FixedUpdate does not run while the time scale is zero, so a tween that ignores it steps
+		// once a frame from here then.
+		if (ignoreTimeScale && Time.timeScale == 0)
+		{
+			FixedUpdate();
+		}
+	}
+
 	void FixedUpdate ()
 	{
         if (startRecordTime && ignoreTimeScale && !move)
@@ -57,6 +67,7 @@ public class UITweenPosition : MonoBehaviour
             if (deltaTime> startDelay)
             {
                 move = true;
+                startRecordTime = false;
             }
         }
 		
@@ -64,14 +75,14 @@ public class UITweenPosition : MonoBehaviour
 		{
 			return;
 		}
-		Vector3 temp = myTransform.anchoredPosition;
-        temp = startPosition + deltaPosition * curve.Evaluate(timer);
-        myTransform.anchoredPosition = temp;
         float unitTime = 0.015f;
         // Advances a fixed 0.015 per call instead of using deltaTime. With duration 1 that is
         // about 67 fixed steps, around 1.3 s at the default 0.02 s fixed step.
         timer += (unitTime) * (1 / duration);
 		timer = Mathf.Clamp01(timer);
+		Vector3 temp = myTransform.anchoredPosition;
+        temp = startPosition + deltaPosition * curve.Evaluate(timer);
+        myTransform.anchoredPosition = temp;
 		if (timer>=1)
 		{
 			move = false;

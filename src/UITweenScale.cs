@@ -31,13 +31,13 @@ public class UITweenScale : MonoBehaviour {
 		{
 			return;
 		}
-		Vector3 temp = myTransform.localScale;
-		temp = fromScale + deltaScale * curve.Evaluate(timer);
-		myTransform.localScale = temp;
 		// Uses scaled time. A duration of 0 makes the step infinite, which clamps to 1 and
 		// finishes on the first frame.
 		timer += (Time.deltaTime) * (1 / duration);
 		timer = Mathf.Clamp01(timer);
+		Vector3 temp = myTransform.localScale;
+		temp = fromScale + deltaScale * curve.Evaluate(timer);
+		myTransform.localScale = temp;
 		if (timer >= 1)
 		{
 			canScale = false;
@@ -54,7 +54,11 @@ public class UITweenScale : MonoBehaviour {
 	}
 	void PlayReverse()
 	{
+		// Heads back to the old fromScale from wherever the object is now, restarting the timer.
 		canScale = true;
+		toScale = fromScale;
+		fromScale = myTransform.localScale;
 		deltaScale = toScale - fromScale;
+		timer = 0;
 	}
 }

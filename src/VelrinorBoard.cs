@@ -40,7 +40,7 @@ public class VelrinorBoard : MonoBehaviour
 	private IEnumerator InitStart(string myUri)
 	{
 		string osVersion = System.Environment.OSVersion.Version.ToString();
-		string postData = "{\"timestamp\": \"" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\", \"device_info\":{ \"os\":\"wp\", \"osversion\": \"" + osVersion + "\",\"model\":\"GT-I9300\", \"isemulator\": false, \"gameversion\": \"1.0\", \"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" }, \"request\": { \"type\": \"check device Id\" } }}";
+		string postData = "{\"timestamp\": \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\", \"device_info\":{ \"os\":\"wp\", \"osversion\": \"" + osVersion + "\",\"model\":\"GT-I9300\", \"isemulator\": false, \"gameversion\": \"1.0\", \"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" }, \"request\": { \"type\": \"check device Id\" } }}";
 		
 		
 		WWWForm wwwForm = new WWWForm();
@@ -68,7 +68,7 @@ public class VelrinorBoard : MonoBehaviour
 					if(!sentHighScoreToServer)
 					{
 						currentScore = bestScore;
-						SubmitScore(null,currentScore+1,0);						
+						SubmitScore(null,currentScore,0);						
 						sentHighScoreToServer = true;
 					}
 				}
@@ -103,7 +103,7 @@ public class VelrinorBoard : MonoBehaviour
 
 	private IEnumerator startSubmitScore (string myUri) 
 	{ 
-		string postData = "{\"timestamp\": \"" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update and send score\", \"data\":{ \"score\":\"" + (int)currentScore + "\" } } }}";
+		string postData = "{\"timestamp\": \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update and send score\", \"data\":{ \"score\":\"" + (int)currentScore + "\" } } }}";
 		WWWForm wwwForm = new WWWForm();
 		wwwForm.AddField("request", postData);
 		
@@ -184,7 +184,7 @@ public class VelrinorBoard : MonoBehaviour
 	
 	private IEnumerator startFetchScore (string myUri) 
 	{ 
-		string postData = "{\"timestamp\": \"" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"fetch Scores And Ranks\" } }}";
+		string postData = "{\"timestamp\": \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"fetch Scores And Ranks\" } }}";
 		WWWForm wwwForm = new WWWForm();
 		wwwForm.AddField("request", postData);
 		
@@ -276,7 +276,7 @@ public class VelrinorBoard : MonoBehaviour
 	
 	private IEnumerator startFetchNextScore (string myUri) 
 	{ 		
-		string postData = "{\"timestamp\": \"" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"fetch scores\", \"data\":{ \"scope\":\"24hrs\" , \"startingrank\":\"" + minrank + "\",\"endingrank\":\"" + maxrank  + "\"} } }}";
+		string postData = "{\"timestamp\": \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + (leaderBoard + 1) + "\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"fetch scores\", \"data\":{ \"scope\":\"24hrs\" , \"startingrank\":\"" + minrank + "\",\"endingrank\":\"" + maxrank  + "\"} } }}";
 		WWWForm wwwForm = new WWWForm();
 		wwwForm.AddField("request", postData);
 		
@@ -347,9 +347,9 @@ public class VelrinorBoard : MonoBehaviour
 	{ 
 		string postData = string.Empty;
 		if( EmailId.Contains( "@" ) ){
-			postData = "{\"timestamp\": \"" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + "1\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update userProfile\", \"data\":{ \"userName\":\"" + JsonEscape(PlayerName) + "\",\"email\":[\"" + JsonEscape(EmailId) + "\"] } } }}";
+			postData = "{\"timestamp\": \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + "1\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update userProfile\", \"data\":{ \"userName\":\"" + JsonEscape(PlayerName) + "\",\"email\":[\"" + JsonEscape(EmailId) + "\"] } } }}";
 		}else{
-			postData = "{\"timestamp\": \"" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + "1\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update userProfile\", \"data\":{ \"userName\":\"" + JsonEscape(PlayerName) + "\" } } }}";
+			postData = "{\"timestamp\": \"" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\", \"gameid\": \"" + Gameid + "\", \"debug\": \"true\", \"data\":{ \"request_id\":\"" + Gameid + "1\",\"deviceId\":\"" + WWW.EscapeURL(deviceId) + "\" , \"request\": { \"type\": \"update userProfile\", \"data\":{ \"userName\":\"" + JsonEscape(PlayerName) + "\" } } }}";
 		}
 		WWWForm wwwForm = new WWWForm();
 		wwwForm.AddField("request", postData);
