@@ -43,15 +43,22 @@ public class AiTests
 			h.Run("wait 1", "collide Police1 " + Harness.Hero + " 20");
 			Assert.NotEqual(Vector3.zero, HeroCarProperty.instance.vp.rb.velocity);
 			Assert.True(police.hitCounter > 0);
-			h.Run("wait 1", "collide Police1 Police2 5 frontCollider");
+			h.Run("wait 1");
+			Transform other = Player.Find("Police2").transform;
+			other.rotation = Quaternion.Euler(0f, police.transform.eulerAngles.y - 90f, 0f);
+			h.Run("collide Police1 Police2 5 frontCollider");
 			Assert.True(police.hitCounter > 0);
 			Assert.Equal(Vector3.zero, police.rb.velocity);
+			Assert.Equal(Vector3.zero, other.GetComponent<Rigidbody>().velocity);
+			Assert.True(police.chaseTurnDirectionClockWise);
 			h.Run("trigger Police1/RotationHandler Wall");
 			Assert.True(police.STOP_ACCELERATION);
 			float yaw = police.transform.eulerAngles.y;
 			h.Run("wait 0.5");
 			Assert.NotEqual(yaw, police.transform.eulerAngles.y);
 			h.Run("untrigger Police1/RotationHandler Wall");
+			Assert.False(police.STOP_ACCELERATION);
+			h.Run("trigger Police1/RotationHandler Destination");
 			Assert.False(police.STOP_ACCELERATION);
 		}
 		using (Harness h = new Harness().Mission(1, 0).Begin())
@@ -91,6 +98,11 @@ public class AiTests
 			NewChaseFollowAI chase = Player.Find("Police1").GetComponent<NewChaseFollowAI>();
 			Assert.Same(wp[1], chase.getSHortestPath(wp[0], wp[0]));
 			Assert.Same(wp[3], chase.getSHortestPath(wp[3], wp[3]));
+			// Fewer than ten waypoints, none in sight of the hero; a chase target without a rigidbody.
+			AllWayPoints.allWPStatic = new[] { wp[0], wp[1] };
+			Player.Find("Police2").GetComponent<NewChaseFollowAI>().getNextTargetPoint();
+			chase.target = Player.Find("Destination").transform;
+			h.Run("wait 0.5");
 		}
 	}
 
@@ -132,6 +144,15 @@ public class AiTests
 			Assert.Equal(parked, h.Run("where TrafficCar1"));
 			h.Run("trigger TrafficTriggerController FrontDetection", "wait 2");
 			Assert.NotEqual(parked, h.Run("where TrafficCar1"));
+			Rigidbody traffic = Player.Find("TrafficCar1").GetComponent<Rigidbody>();
+			float slowest = 20f;
+			for (int i = 0; i < 30; i++)
+			{
+				h.Run("wait 0.02");
+				slowest = System.Math.Min(slowest, traffic.velocity.magnitude);
+			}
+			Assert.True(slowest > 19.5f);
+			h.Run("collide CityCar " + Harness.Hero + " 5");
 			GameObject ai = Player.Find("AICar");
 			h.Run("trigger CarDetection CarStop");
 			Assert.False(ai.GetComponent<FollowAI>().enabled);
@@ -141,6 +162,8 @@ public class AiTests
 			h.Run("wait 0.2");
 			Assert.True(ai.GetComponent<FollowAI>().enabled);
 			Assert.False(ai.GetComponent<BasicInput>().enabled);
+			h.Run("trigger AICar/RotationHandler Ground", "wait 0.1");
+			Assert.False(ai.GetComponent<VehicleParent>().STOP_ACCELERATION);
 		}
 	}
 
@@ -160,6 +183,8 @@ public class AiTests
 			Assert.Equal("60", h.Shown("LeaderboardScreen/Time"));
 			Assert.Equal("146 $", h.Shown("LeaderboardScreen/Cash"));
 			Assert.Equal("2", h.Shown("LeaderboardScreen/Drops"));
+			Player.Find("LeaderboardScreen").GetComponent<LBGameOverScreen>().ButtonSocialClicked();
+			Assert.Equal("true\nfalse\n", h.Run("active SocialList", "active GlobalList"));
 			Assert.Equal("60", h.Pref("endlessChaseScore"));
 			Assert.Equal("146", h.Pref("totalMoney"));
 			h.Run("click LeaderboardScreen ButtonSocialClicked");

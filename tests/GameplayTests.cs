@@ -69,6 +69,12 @@ public class GameplayTests
 			Assert.Equal(0, LevelsMissionManager.instance.currentStage);
 			Assert.Equal(13, LevelsMissionManager.instance.currentMission);
 		}
+		using (Harness h = new Harness().Mission(2, 13).Begin())
+		{
+			h.Run("trigger Destination " + Harness.Hero, "wait 5", "click GameOverScreen ButtonRestart", "wait 0.2");
+			Assert.Equal(2, LevelsMissionManager.instance.currentStage);
+			Assert.Equal(13, LevelsMissionManager.instance.currentMission);
+		}
 	}
 
 	[Fact]
@@ -122,6 +128,16 @@ public class GameplayTests
 			Assert.Equal("MainMenu", Application.loadedLevelName);
 			Assert.Equal("true\n", h.Run("active LevelSelectScreen"));
 		}
+		using (Harness h = new Harness().Mission(0, 1).Begin())
+		{
+			// A car without smoke or an explosion effect that falls off the map.
+			DamageReceiver.instance.smoke = null;
+			HeroCarProperty.instance.vp.explosionHeroCar = null;
+			HeroCarProperty.instance.transform.position = new Vector3(0f, -6f, 0f);
+			h.Run("wait 1");
+			Assert.Equal(GameState.GameOver, Game.gameState);
+			Assert.Equal("YOU GOT WASTED.", h.Shown("MessagePanel/Message"));
+		}
 	}
 
 	[Fact]
@@ -165,6 +181,19 @@ public class GameplayTests
 			Assert.Equal("250", h.Shown("HudScreen/Money"));
 			h.Run("trigger NearMiss Police1");
 			Assert.Equal("250", h.Shown("HudScreen/Money"));
+		}
+		using (Harness h = new Harness().Mission(0, 1).Begin())
+		{
+			// The pop-up's real-time tween also runs while time stands still, ends at its target and finishes once.
+			int finished = 0;
+			HudScreen.instance.nearMissMoneyTween.onFinished.AddListener(() => finished++);
+			h.Run("trigger NearMiss TrafficCar1/Body", "wait 0.6");
+			Time.timeScale = 0f;
+			h.Run("wait 1");
+			Assert.Equal(new Vector2(0f, 650f), ((RectTransform)Player.Find("NearMissMoney").transform).anchoredPosition);
+			Time.timeScale = 1f;
+			h.Run("wait 1");
+			Assert.Equal(1, finished);
 		}
 	}
 
@@ -258,6 +287,10 @@ public class GameplayTests
 			Assert.Equal(0.5f - 0.2f * (HeroCarProperty.instance.vp.velMag * 2.24f / 67f), MiniMapScript.instance.zoom, 3);
 			Assert.Equal(Vector2.zero, ((RectTransform)GameObject.Find("PlayerBlip").transform).anchoredPosition);
 			Assert.Equal(64f, ((RectTransform)GameObject.Find("DestinationBlip").transform).anchoredPosition.magnitude, 2);
+			MiniMapScript.instance.lockMapRotation = true;
+			HeroCarProperty.instance.transform.rotation = Quaternion.Euler(0f, 30f, 0f);
+			h.Run("wait 0.1");
+			Assert.Equal(330f, GameObject.Find("PlayerBlip").transform.localEulerAngles.z, 2);
 		}
 	}
 }

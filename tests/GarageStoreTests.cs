@@ -44,6 +44,15 @@ public class GarageStoreTests
 			Assert.Single(Engine.AllObjects(), g => g.name == "GarageManager");
 			Assert.Equal("true\n", h.Run("active GarageManager"));
 		}
+		using (Harness h = new Harness())
+		{
+			File.WriteAllText(h.PrefsFile, "s\theroCar1\tur0011111111c00111h10g2p0w0.5\n");
+			h.Start().Run("click MainMenuScreen BtnGarageScreen", "wait 0.5");
+			Right(h, 1);
+			GarageManager g = GarageManager.instance;
+			foreach (Material wheel in new[] { g.wheelFLMtl, g.wheelFRMtl, g.wheelRRMtl, g.wheelRLMtl })
+				Assert.Equal(new Vector2(0.5f, 0f), wheel.GetTextureOffset("_MainTex"));
+		}
 	}
 
 	[Fact]
@@ -137,7 +146,9 @@ public class GarageStoreTests
 			Assert.Equal(0, Game.totalMoney + Game.totalStars);
 			Advertisement.testAdReady = true;
 			h.Run("click StoreScreen ButtonWatchVideoAd");
-			Chartboost.testRewardedVideoCached = true;
+			Chartboost.testRewardedVideoCached = Chartboost.testRewardedVideoClosedEarly = true;
+			h.Run("click StoreScreen ButtonWatchVideoAd");
+			Chartboost.testRewardedVideoClosedEarly = false;
 			h.Run("click StoreScreen ButtonWatchVideoAd", "key Escape", "click GarageScreen BtnAddStarsIntoInventory");
 			Assert.Equal("1", h.Shown("GarageScreen/Stars"));
 			string prefs = h.Run("prefs");

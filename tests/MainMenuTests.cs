@@ -40,8 +40,9 @@ public class MainMenuTests
 				h.Run("key Escape", "wait 0.2");
 				Assert.Equal("false\ntrue\n", h.Run("active " + s[1], "active MainMenuScreen"));
 			}
-			h.Run("key Escape");
+			h.Run("key Escape", "wait 0.5");
 			Assert.Equal("true\n", h.Run("active QuitScreen"));
+			Assert.Equal(Vector3.one, Player.Find("QuitScreen/Panel").transform.localScale);
 			h.Run("key Escape");
 			Assert.Equal("false\n", h.Run("active QuitScreen"));
 			h.Run("key Escape");

@@ -1,5 +1,6 @@
 // Stands in for the Chartboost ads SDK (ChartboostSDK): nothing is ever cached unless a test's own
-// call says so; showing a cached rewarded video raises didCompleteRewardedVideo.
+// call says so; showing a cached rewarded video raises didCompleteRewardedVideo, unless a test's own
+// call has the viewer close it early.
 using System;
 using UnityEngine;
 
@@ -17,7 +18,7 @@ namespace ChartboostSDK
 	{
 		static Chartboost instance;
 		/// <summary>Only a test's own call sets these.</summary>
-		public static bool testRewardedVideoCached, testInterstitialCached;
+		public static bool testRewardedVideoCached, testInterstitialCached, testRewardedVideoClosedEarly;
 		public static event Action<CBLocation, int> didCompleteRewardedVideo;
 
 		public static void Create()
@@ -32,7 +33,7 @@ namespace ChartboostSDK
 		public static bool hasRewardedVideo(CBLocation location) { return testRewardedVideoCached; }
 		public static void showRewardedVideo(CBLocation location)
 		{
-			if (!testRewardedVideoCached) return;
+			if (!testRewardedVideoCached || testRewardedVideoClosedEarly) return;
 			if (didCompleteRewardedVideo != null) didCompleteRewardedVideo(location, 0);
 		}
 		public static void cacheInterstitial(CBLocation location) { }

@@ -176,6 +176,7 @@ namespace UnityEngine
 		public Color GetColor(string n) { object v; return props.TryGetValue(n, out v) ? (Color)v : Color.white; }
 		public void SetFloat(string n, float f) { props[n] = f; }
 		public void SetTextureOffset(string n, Vector2 o) { props[n + "_ST"] = o; }
+		public Vector2 GetTextureOffset(string n) { object v; return props.TryGetValue(n + "_ST", out v) ? (Vector2)v : Vector2.zero; }
 	}
 
 	public class MeshRenderer : Component
