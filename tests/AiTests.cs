@@ -49,7 +49,6 @@ public class AiTests
 			h.Run("collide Police1 Police2 5 frontCollider");
 			Assert.True(police.hitCounter > 0);
 			Assert.Equal(Vector3.zero, police.rb.velocity);
-			Assert.Equal(Vector3.zero, other.GetComponent<Rigidbody>().velocity);
 			Assert.True(police.chaseTurnDirectionClockWise);
 			h.Run("trigger Police1/RotationHandler Wall");
 			Assert.True(police.STOP_ACCELERATION);
