@@ -108,7 +108,7 @@ public class DamageReceiver : MonoBehaviour {
                 carExploded = true;
                 Invoke("invokeGameOver", 1);
             }
-            else if (vp.explosionHeroCar == null && !carExploded) {
+            else if (!carExploded) {
                 carExploded = true;
                 invokeGameOver();
             }

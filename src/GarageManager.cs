@@ -59,10 +59,7 @@ public class GarageManager : MonoBehaviour {
 		carBodyMtl.SetColor("_Color_Temp", GameVariables.gvCarColor);
 		// Both colours get the saved value so the podium shows it without the fade.
 		carBodyMtl.SetColor("_Color", GameVariables.gvCarColor);
-		wheelFLMtl.SetTextureOffset("_MainTex", new Vector2(GameVariables.gvWheelOffset, 0));
-		wheelFRMtl.SetTextureOffset("_MainTex", new Vector2(GameVariables.gvWheelOffset, 0));
-		wheelRRMtl.SetTextureOffset("_MainTex", new Vector2(GameVariables.gvWheelOffset, 0));
-		wheelRLMtl.SetTextureOffset("_MainTex", new Vector2(GameVariables.gvWheelOffset, 0));
+		ChangeCarTyres(GameVariables.gvWheelOffset);
 
         lastCar = temp;
 
