@@ -28,19 +28,19 @@ public class AIFrontTrigger : MonoBehaviour {
             #region Handle Object Collision
             // Both vectors are flattened to the ground plane so only horizontal angle decides the
             // turn direction.
-            Vector3 lhs = mCollider.gameObject.transform.position - vp.transform.position;
-            lhs.y = 0f;
+            Vector3 toObstacle = mCollider.gameObject.transform.position - vp.transform.position;
+            toObstacle.y = 0f;
 
             // target point is where car decides to go for
-            Vector3 back = vp.targetPointChase - vp.transform.position;
-            back.y = 0f;
+            Vector3 toTargetPoint = vp.targetPointChase - vp.transform.position;
+            toTargetPoint.y = 0f;
 
             // recalculate direction to steer to only if the car has hit the object and some distance has moved away from that object
             if (vp.hitCounter <= 0 && !vp.STOP_ACCELERATION)
             {
                 // calculate direction to counter clock wise / clockwise 
                 // if the sign of the cross product is positive it turns counter clockwise
-                vp.chaseTurnDirectionClockWise = !(Mathf.Sign(Vector3.Cross(lhs.normalized, back.normalized).y) == 1f);
+                vp.chaseTurnDirectionClockWise = !(Mathf.Sign(Vector3.Cross(toObstacle.normalized, toTargetPoint.normalized).y) == 1f);
             }
 
             vp.STOP_ACCELERATION = true;

@@ -36,8 +36,8 @@ public class ButtonLockHandlerPaint : MonoBehaviour {
 		for(int i = 0;i < paintImages.Length;i++)
 		{
 			// carSequenceIndex is 1-based, hence the -1 before indexing the car settings.
-			int carParant = GameVariables.carSequenceIndex[selectedCar]-1;
-			paintImages[i].color = VelriNorCarSettings.instance.velriNorCars[carParant].carColors[i];
+			int carIndex = GameVariables.carSequenceIndex[selectedCar]-1;
+			paintImages[i].color = VelriNorCarSettings.instance.velriNorCars[carIndex].carColors[i];
 		}
 		}
 

@@ -23,7 +23,7 @@ public class DamageReceiver : MonoBehaviour {
 
     [Header("Health UI")]
     public Slider healthBar;
-    private RectTransform heathBarRect;
+    private RectTransform healthBarRect;
     private CanvasGroup barCanvasGroup;
     public float damageTimeOut = 5; //Time between two damage
     public RectTransform CanvasRect;
@@ -155,8 +155,8 @@ public class DamageReceiver : MonoBehaviour {
 			// Police and pursuit-car contacts never cost health. Example: the threshold of 180 is about 13.4 m/s;
 			// at 20 m/s the damage is sqrt(400) * 0.1 = 2, a fifth of the default 10.
 			if (!mCollision.gameObject.CompareTag("PursuitCar") && !mCollision.gameObject.CompareTag("Police") && velTakenForDamageCalc > damageThreshold) {
-				float floatDamge = Mathf.Sqrt (velTakenForDamageCalc) * floatDamageFactor;
-				floatCurrentHealth -= floatDamge;
+				float floatDamage = Mathf.Sqrt (velTakenForDamageCalc) * floatDamageFactor;
+				floatCurrentHealth -= floatDamage;
 
 				if (carWobble) {
 					carWobble.DamageWheels (HealthDamageRatio);

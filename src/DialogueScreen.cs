@@ -14,7 +14,7 @@ public class DialogueScreen : MonoBehaviour
     bool isLevelEndDialogue;
 
     public GameObject characterJohn, characterLana, characterBoss, characterMystery;
-    Rect topLeftRect;
+    Rect topRightRect;
 
     void Awake()
     {
@@ -36,9 +36,9 @@ public class DialogueScreen : MonoBehaviour
             initialDialogue = GameVariables.levelTwoStartDialogue[LevelsMissionManager.instance.currentMission];
         }
         typeWriterDialogue.sentence = initialDialogue;
-        // The right quarter of the screen, lower half in screen coordinates, is excluded from tap
-        // counting so HUD buttons there don't skip dialogue.
-        topLeftRect = new Rect(Screen.width * .75f, Screen.height * .5f, Screen.width * .25f, Screen.height * .5f);
+        // The top-right corner, the right quarter of the upper half (screen y grows upward), is
+        // excluded from tap counting so HUD buttons there don't skip dialogue.
+        topRightRect = new Rect(Screen.width * .75f, Screen.height * .5f, Screen.width * .25f, Screen.height * .5f);
     }
 
     void Update()
@@ -51,7 +51,7 @@ public class DialogueScreen : MonoBehaviour
         {
             if (Game.gameState == GameState.Paused)
             return;
-            if (topLeftRect.Contains(Input.mousePosition))
+            if (topRightRect.Contains(Input.mousePosition))
             {
                 return;
             }

@@ -14,7 +14,7 @@ public class EndlessMissionButton : MonoBehaviour
 	void Start () 
 	{
 		// The parent's name is the 1-based area number.
-		int temp = int.Parse (transform.parent.name) - 1;
+		int areaIndex = int.Parse (transform.parent.name) - 1;
 		
 		if(btnProperty==MissionButtonType.EndlessChaseA1)
 		{
@@ -44,7 +44,7 @@ public class EndlessMissionButton : MonoBehaviour
 		}
 		else
 		{
-			if(temp<=Game.currentUnlockedMap)
+			if(areaIndex<=Game.currentUnlockedMap)
 			{
 				lockSprite.SetActive(false);
 			}

@@ -84,11 +84,11 @@ public class FakeCarControlScriptVelocityBased : MonoBehaviour
         currentSpeed = rb.velocity.magnitude;
         if (HeroCarProperty.instance)
         {
-            var vv = HeroCarProperty.instance.transform.position - myTransform.position;
-            vv.y = 0;
+            var toHeroCar = HeroCarProperty.instance.transform.position - myTransform.position;
+            toHeroCar.y = 0;
             // Compared against squared distance on the ground plane, so the limit is in squared
             // units: 100000 is about 316 units.
-            if (vv.sqrMagnitude > distanceFromHeroCarToStop)
+            if (toHeroCar.sqrMagnitude > distanceFromHeroCarToStop)
             {
                 stopCar = true; 
                 // Once asleep, nothing more is done until the car is back in range; FollowWaypoint

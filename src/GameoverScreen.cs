@@ -114,22 +114,22 @@ public class GameoverScreen : MonoBehaviour
 
     void ShowGameoverText()
     {
-        string mMesage = null;
+        string mMessage = null;
 
         // Relies on the timer label reading exactly "0" when time ran out; otherwise an empty
         // health bar counts as a crash.
         if (levelTimeText.text == "0")
         {
-            mMesage = "YOU RAN OUT OF TIME.";
+            mMessage = "YOU RAN OUT OF TIME.";
             AudioManager.instance.PlayGameOverTimeUp();
         }
         else if (health == 0)
         {
-            mMesage = "YOU GOT WASTED.";
+            mMessage = "YOU GOT WASTED.";
             AudioManager.instance.PlayGameOverCrashSound();
         }
 
-        messageText.text = mMesage;
+        messageText.text = mMessage;
         gameOverText.text = string.Format("Mission {0} Failed !", LevelsMissionManager.instance.currentMission + 1);
         messageText.transform.parent.gameObject.SetActive(true);
     }

@@ -52,7 +52,7 @@ public class GarageScreenScript : MonoBehaviour
 	/// 1 means a paint purchase is pending, any other value is treated as a wheel purchase by
 	/// ButtonUnlockCarFeature.
 	/// </summary>
-	int feaurePart;
+	int featurePart;
 	int selectedWheel;
 	int selectedPaint;
 	/// <summary>
@@ -190,7 +190,7 @@ public class GarageScreenScript : MonoBehaviour
 			promptPurchaseFrame.SetTextValue ("Apply paint for 500$?");
 			// The purchase is finished later by ButtonUnlockCarFeature once the prompt is
 			// confirmed.
-			feaurePart=1;
+			featurePart=1;
 			selectedPaint = colorID;
 		}
 		else
@@ -240,7 +240,7 @@ public class GarageScreenScript : MonoBehaviour
 			}
 			promptPurchaseFrame.ActivateObject();
 			promptPurchaseFrame.SetTextValue ("Apply Wheels for 500$?");
-			feaurePart=2;
+			featurePart=2;
 			selectedWheel=wheelID;
 		}
 		else
@@ -252,7 +252,7 @@ public class GarageScreenScript : MonoBehaviour
 
 	public void ButtonUnlockCarFeature()
 	{
-		if(feaurePart== 1)
+		if(featurePart== 1)
 		{
 			// Money is checked again here because it may have changed since the prompt opened.
 			if(Game.totalMoney-500>=0)
@@ -319,11 +319,11 @@ public class GarageScreenScript : MonoBehaviour
 		bool healthCondition = healthSlider.value.ToString()==Mathf.Round(ConvertMaxHealthValue(carObject.maxhealth)*100).ToString();
 		// Both speed values are rounded to two decimals before comparing, so float noise in the
 		// gear ratio does not keep the upgrade button showing.
-		string temps1 = (Mathf.Round(speedSlider.value*100f)/100f).ToString();
-		string temps2 = (Mathf.Round(TranslatedValueForSpeed(carObject.maxGearRatio)*100f)/100f).ToString();
-		bool SpeedCondition = temps1==temps2;
+		string speedText = (Mathf.Round(speedSlider.value*100f)/100f).ToString();
+		string maxSpeedText = (Mathf.Round(TranslatedValueForSpeed(carObject.maxGearRatio)*100f)/100f).ToString();
+		bool speedCondition = speedText==maxSpeedText;
 		healthButtonUpgrade.SetActive(!healthCondition);
-		speedButtonUpgrade.SetActive(!SpeedCondition);
+		speedButtonUpgrade.SetActive(!speedCondition);
 	}
 
 	public void BtnUpgradeSpeed()

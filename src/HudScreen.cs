@@ -69,8 +69,8 @@ public class HudScreen : MonoBehaviour {
 		#region Speedometer
 
 		// 2.23694 converts metres per second to miles per hour, so 20 m/s shows as 45.
-		float hugemph = Mathf.Round (vp.velMag * 2.23694f);
-		speedLabel.text = hugemph.ToString ();
+		float speedMph = Mathf.Round (vp.velMag * 2.23694f);
+		speedLabel.text = speedMph.ToString ();
 
 		#endregion
 

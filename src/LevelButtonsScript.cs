@@ -17,14 +17,14 @@ public class LevelButtonsScript : MonoBehaviour
 	void Start () 
 	{
 		int mapId= int.Parse(transform.parent.name)-1;
-		int currentMapid = int.Parse(name)-1;
+		int missionId = int.Parse(name)-1;
 	
 		// Same unlock rule as AreaSelectionScreen.BtnSelectMission, so the lock display matches
 		// what can be played.
-		if(mapId<Game.currentUnlockedMap || mapId==Game.currentUnlockedMap&&(currentMapid <= Game.currentUnlockedMission))
+		if(mapId<Game.currentUnlockedMap || mapId==Game.currentUnlockedMap&&(missionId <= Game.currentUnlockedMission))
 		{
 			lockSprite.SetActive(false);
-			int mStar = Game.LoadStarValue(mapId,currentMapid);
+			int mStar = Game.LoadStarValue(mapId,missionId);
 			starsFilled.EnableStars(mStar);
 		}
 		else
@@ -34,7 +34,7 @@ public class LevelButtonsScript : MonoBehaviour
 
 		// Mission index 14, the endless slot, is unlocked in every area reached so far, whatever
 		// the mission progress.
-		if(mapId<=Game.currentUnlockedMap && currentMapid==14)
+		if(mapId<=Game.currentUnlockedMap && missionId==14)
 		{
 			lockSprite.SetActive(false);
 		}

@@ -336,7 +336,7 @@ public class NewChaseFollowAI : MonoBehaviour
 			AllWayPoints.allWPStatic[i].hCost = hCost(AllWayPoints.allWPStatic[i], wayPointCar1);
 			AllWayPoints.allWPStatic[i].parentPoint = null;
 		}
-		targetPoint =  getSHortestPath(wayPointCar2, wayPointCar2).transform.position;
+		targetPoint =  getShortestPath(wayPointCar2, wayPointCar2).transform.position;
     }
 
 	/// <summary>
@@ -346,7 +346,7 @@ public class NewChaseFollowAI : MonoBehaviour
 	/// cost found beyond it, so the choice can change. The return value is the neighbour of a to
 	/// drive to next, or a itself when a is the goal (hCost 0).
 	/// </summary>
-	public VehicleWaypoint getSHortestPath(VehicleWaypoint a, VehicleWaypoint parent){
+	public VehicleWaypoint getShortestPath(VehicleWaypoint a, VehicleWaypoint parent){
 		a.sorted = true;
 
 		if (a.hCost == 0) {
@@ -389,7 +389,7 @@ public class NewChaseFollowAI : MonoBehaviour
 			}
 
 			if (!minNode.sorted)
-				getSHortestPath(minNode, a);
+				getShortestPath(minNode, a);
 
 			minNode2 = minNode;
 			for (int i = 0; i < a.surroundingPoints.Length; i++) {
@@ -416,30 +416,30 @@ public class NewChaseFollowAI : MonoBehaviour
 	/// <summary>
 	/// Returns null for an empty waypoint set. On ties the earlier waypoint is kept.
 	/// </summary>
-	public VehicleWaypoint getNearestPoint(Vector3 abct){
+	public VehicleWaypoint getNearestPoint(Vector3 position){
 		float magnitudeRelPos = 0f;
 		VehicleWaypoint wayPointCar = null;
 		for (int i = 0; i < AllWayPoints.allWPStatic.Length; i++) {
 			if (i == 0) {
 				wayPointCar = AllWayPoints.allWPStatic[i];
-				magnitudeRelPos = Mathf.Abs (abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs (abct.z - AllWayPoints.allWPStatic[i].transform.position.z);
+				magnitudeRelPos = Mathf.Abs (position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs (position.z - AllWayPoints.allWPStatic[i].transform.position.z);
 				continue;
 			}
-			if (magnitudeRelPos > Mathf.Abs (abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs (abct.z - AllWayPoints.allWPStatic[i].transform.position.z)) {
+			if (magnitudeRelPos > Mathf.Abs (position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs (position.z - AllWayPoints.allWPStatic[i].transform.position.z)) {
 				wayPointCar = AllWayPoints.allWPStatic[i];
-				magnitudeRelPos = Mathf.Abs (abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs (abct.z - AllWayPoints.allWPStatic[i].transform.position.z);
+				magnitudeRelPos = Mathf.Abs (position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs (position.z - AllWayPoints.allWPStatic[i].transform.position.z);
 			}
 		}
 		return wayPointCar;
 	}
 
-	public void getNearestPointList(Vector3 abct){
+	public void getNearestPointList(Vector3 position){
 		// Sentinel distances. With fewer than ten waypoints, the unfilled slots of the field
 		// buffer keep what an earlier call left there.
 		float[] nearestPointList = {9999999f, 9999999f, 9999999f, 9999999f, 9999999f, 9999999f, 9999999f, 9999999f, 9999999f, 9999999f};
 		int size = 10;
 		for (int i = 0; i < AllWayPoints.allWPStatic.Length; i++) {
-			float value = Mathf.Abs (abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs (abct.z - AllWayPoints.allWPStatic[i].transform.position.z);
+			float value = Mathf.Abs (position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs (position.z - AllWayPoints.allWPStatic[i].transform.position.z);
 			if (nearestPointList[size - 1] > value) {
 				int j = size - 1;
 				// j ends as the first slot whose distance exceeds value, so equal distances keep
@@ -454,15 +454,15 @@ public class NewChaseFollowAI : MonoBehaviour
 					nearestPointList[k] = nearestPointList[k-1];
 				}
 				nearestPointHPList[j] = AllWayPoints.allWPStatic[i];
-				nearestPointList[j] = Mathf.Abs (abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs (abct.z - AllWayPoints.allWPStatic[i].transform.position.z);
+				nearestPointList[j] = Mathf.Abs (position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs (position.z - AllWayPoints.allWPStatic[i].transform.position.z);
 			}
 		}
 	}
-	public void getNearestPointList1(Vector3 abct){
+	public void getNearestPointList1(Vector3 position){
 		float[] nearestPointList = {9999999f, 9999999f, 9999999f, 9999999f, 9999999f, 9999999f, 9999999f, 9999999f, 9999999f, 9999999f};
 		int size = 10;
 		for (int i = 0; i < AllWayPoints.allWPStatic.Length; i++) {
-			float value = Mathf.Abs (abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs (abct.z - AllWayPoints.allWPStatic[i].transform.position.z);
+			float value = Mathf.Abs (position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs (position.z - AllWayPoints.allWPStatic[i].transform.position.z);
 			if (nearestPointList[size - 1] > value) {
 				int j = size - 1;
 				for (int k = size - 2; k >= 0; k--) {
@@ -475,7 +475,7 @@ public class NewChaseFollowAI : MonoBehaviour
 					nearestPointList[k] = nearestPointList[k-1];
 				}
 				nearestPointPPList[j] = AllWayPoints.allWPStatic[i];
-				nearestPointList[j] = Mathf.Abs (abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs (abct.z - AllWayPoints.allWPStatic[i].transform.position.z);
+				nearestPointList[j] = Mathf.Abs (position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs (position.z - AllWayPoints.allWPStatic[i].transform.position.z);
 			}
 		}
 	}

@@ -490,13 +490,13 @@ public class NewPursuitFollowAI : MonoBehaviour
         }
 
         // If start is the destination, its hCost is 0 and start itself is returned.
-        VehicleWaypoint nextPoint = getSHortestPath(start, start); //getting the next possible waypoint based on a* algorithm/
+        VehicleWaypoint nextPoint = getShortestPath(start, start); //getting the next possible waypoint based on a* algorithm/
         targetPoint = nextPoint;
         return;
     }
 
     // Finds the shortest path to a node with gCost and hCost
-    public VehicleWaypoint getSHortestPath(VehicleWaypoint a, VehicleWaypoint parent)
+    public VehicleWaypoint getShortestPath(VehicleWaypoint a, VehicleWaypoint parent)
     {
         // Depth-first search: marks a visited, scores its neighbours and descends into the
         // cheapest. On return, a.hCost is the cost to the destination through that child and
@@ -528,7 +528,7 @@ public class NewPursuitFollowAI : MonoBehaviour
         }
 
         VehicleWaypoint minimumGCostNode = null;//keep track of node with lowest gcost
-        VehicleWaypoint altimumGCostNode = null;//sometimes // now both nodes are mini // pich any node coz shortest path is shortest for both nodes
+        VehicleWaypoint lowestCostNode = null;//sometimes // now both nodes are mini // pich any node coz shortest path is shortest for both nodes
         // Repeats until the cheapest child is still cheapest after its own search has raised its
         // hCost. Visited children are not searched again.
         do
@@ -545,7 +545,7 @@ public class NewPursuitFollowAI : MonoBehaviour
                 if (minimumGCostNode == null)//minmum g cost is null which means we found it for the first time
                 {
                     minimumGCostNode = a.surroundingPoints[i];
-                    altimumGCostNode = a.surroundingPoints[i];
+                    lowestCostNode = a.surroundingPoints[i];
                 }
 
                 // Ranked by gCost + hCost, and on a tie the earlier neighbour wins.
@@ -566,9 +566,9 @@ public class NewPursuitFollowAI : MonoBehaviour
             {
                 // Descending replaces the child's heuristic hCost with its searched cost, which
                 // can change the ranking.
-                getSHortestPath (minimumGCostNode, a);
+                getShortestPath (minimumGCostNode, a);
             }
-            altimumGCostNode = minimumGCostNode;
+            lowestCostNode = minimumGCostNode;
             for (int i = 0; i < a.surroundingPoints.Length; i++)
             {
                 if (a.surroundingPoints[i] == null)
@@ -576,17 +576,17 @@ public class NewPursuitFollowAI : MonoBehaviour
                 if (a != a.surroundingPoints[i].parentPoint)
                     continue;
 
-                if (a.surroundingPoints[i].gCost + a.surroundingPoints[i].hCost < altimumGCostNode.gCost + altimumGCostNode.hCost)
+                if (a.surroundingPoints[i].gCost + a.surroundingPoints[i].hCost < lowestCostNode.gCost + lowestCostNode.hCost)
                 {
-                    altimumGCostNode = a.surroundingPoints[i];
+                    lowestCostNode = a.surroundingPoints[i];
                 }
             }
         }
-        while (minimumGCostNode != altimumGCostNode); //this has to loop until all the same gcost nodes are traveresed or here we are doing it only twice for the sake of performance
+        while (minimumGCostNode != lowestCostNode); //this has to loop until all the same gcost nodes are traveresed or here we are doing it only twice for the sake of performance
         // A child 4 units away with a remaining cost of 10 gives a.hCost = 14.
-        a.hCost = hCost(a, altimumGCostNode) + altimumGCostNode.hCost;//the estimate of hcost from the node to the destination is the shortest hcost found + the distance from the current node to child node
-        a.childPoint = altimumGCostNode;
-        return altimumGCostNode;
+        a.hCost = hCost(a, lowestCostNode) + lowestCostNode.hCost;//the estimate of hcost from the node to the destination is the shortest hcost found + the distance from the current node to child node
+        a.childPoint = lowestCostNode;
+        return lowestCostNode;
     }
 
     //calculate the h cost between two nodes lines
@@ -598,7 +598,7 @@ public class NewPursuitFollowAI : MonoBehaviour
     }
 
     //find the nearest waypoint to the position
-    public VehicleWaypoint getNearestPoint(Vector3 abct)
+    public VehicleWaypoint getNearestPoint(Vector3 position)
     {
         // An empty waypoint list returns null. On a tie the lower index stays, because the test is
         // strict.
@@ -609,19 +609,19 @@ public class NewPursuitFollowAI : MonoBehaviour
             if (i == 0)
             {
                 near = AllWayPoints.allWPStatic[i];
-                dist = Mathf.Abs(abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(abct.z - AllWayPoints.allWPStatic[i].transform.position.z);
+                dist = Mathf.Abs(position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(position.z - AllWayPoints.allWPStatic[i].transform.position.z);
             }
-            else if (dist > Mathf.Abs(abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(abct.z - AllWayPoints.allWPStatic[i].transform.position.z))
+            else if (dist > Mathf.Abs(position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(position.z - AllWayPoints.allWPStatic[i].transform.position.z))
             {
                 near = AllWayPoints.allWPStatic[i];
-                dist = Mathf.Abs(abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(abct.z - AllWayPoints.allWPStatic[i].transform.position.z);
+                dist = Mathf.Abs(position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(position.z - AllWayPoints.allWPStatic[i].transform.position.z);
             }
         }
         return near;
     }
 
     //find the list of nearest waypoints to the position
-    public VehicleWaypoint[] getNearestPointList(Vector3 abct)
+    public VehicleWaypoint[] getNearestPointList(Vector3 position)
     {
         // Keeps the ten nearest waypoints in ascending distance. Slots stay null when fewer than
         // ten exist.
@@ -630,15 +630,15 @@ public class NewPursuitFollowAI : MonoBehaviour
         VehicleWaypoint[] posList = new VehicleWaypoint[10];
         for (int i = 0; i < AllWayPoints.allWPStatic.Length; i++)
         {
-            float tempCharVal = Mathf.Abs(abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(abct.z - AllWayPoints.allWPStatic[i].transform.position.z);
-            if (dist[cap - 1] > tempCharVal)
+            float value = Mathf.Abs(position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(position.z - AllWayPoints.allWPStatic[i].transform.position.z);
+            if (dist[cap - 1] > value)
             {
                 int j = cap - 1;
                 // j ends as the lowest slot whose distance exceeds the new one, so equal distances
                 // keep their earlier order.
                 for (int k = (cap - 2); k >= 0; k--)
                 {
-                    if (dist[k] > tempCharVal)
+                    if (dist[k] > value)
                     {
                         j = k;
                     }
@@ -650,7 +650,7 @@ public class NewPursuitFollowAI : MonoBehaviour
                     dist[k] = dist[k - 1];
                 }
                 posList[j] = AllWayPoints.allWPStatic[i];
-                dist[j] = Mathf.Abs(abct.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(abct.z - AllWayPoints.allWPStatic[i].transform.position.z);
+                dist[j] = Mathf.Abs(position.x - AllWayPoints.allWPStatic[i].transform.position.x) + Mathf.Abs(position.z - AllWayPoints.allWPStatic[i].transform.position.z);
             }
         }
         return posList;

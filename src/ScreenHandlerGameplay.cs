@@ -93,8 +93,8 @@ public class ScreenHandlerGameplay : MonoBehaviour {
 		loadingScreen.SetActive (true);
 		// Random.Range with ints excludes the upper bound, so any hint can be picked. An empty
 		// array would throw.
-		string loadingHints = GameVariables.loadingHints[Random.Range (0, GameVariables.loadingHints.Length)];
-		loadingScreen.GetComponent<GarageFrameProperty>().SetTextValue(loadingHints);
+		string mHint = GameVariables.loadingHints[Random.Range (0, GameVariables.loadingHints.Length)];
+		loadingScreen.GetComponent<GarageFrameProperty>().SetTextValue(mHint);
 	}
 
 	internal void EnableLeaderbaordSceen () {

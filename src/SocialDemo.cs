@@ -12,8 +12,8 @@ public class SocialDemo : MonoBehaviour
     {
         if (singleton == null)
         {
-            GameObject gameObject = new GameObject();
-            singleton = gameObject.AddComponent<SocialDemo>();
+            GameObject socialDemoGO = new GameObject();
+            singleton = socialDemoGO.AddComponent<SocialDemo>();
             singleton.name = "SocialDemo";
             SocialManager.Init(new SocialDesc());
             DontDestroyOnLoad(singleton);

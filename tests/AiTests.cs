@@ -95,8 +95,8 @@ public class AiTests
 			foreach (VehicleWaypoint w in wp) { w.gCost = -1; w.sorted = false; w.parentPoint = null; w.hCost = NewChaseFollowAI.hCost(w, wp[3]); }
 			wp[0].gCost = 0;
 			NewChaseFollowAI chase = Player.Find("Police1").GetComponent<NewChaseFollowAI>();
-			Assert.Same(wp[1], chase.getSHortestPath(wp[0], wp[0]));
-			Assert.Same(wp[3], chase.getSHortestPath(wp[3], wp[3]));
+			Assert.Same(wp[1], chase.getShortestPath(wp[0], wp[0]));
+			Assert.Same(wp[3], chase.getShortestPath(wp[3], wp[3]));
 			// Fewer than ten waypoints, none in sight of the hero; a chase target without a rigidbody.
 			AllWayPoints.allWPStatic = new[] { wp[0], wp[1] };
 			Player.Find("Police2").GetComponent<NewChaseFollowAI>().getNextTargetPoint();
