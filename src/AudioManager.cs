@@ -112,7 +112,7 @@ public class AudioManager : MonoBehaviour
         bool muteMusic;
         // Game.musicMuted equal to 1 means sound is on here: 1 gives mute false and any other
         // value gives mute true.
-        if ((int)Game.musicMuted == 1)
+        if (Game.musicMuted == 1)
         {
             muteMusic = false;
         }
@@ -143,7 +143,7 @@ public class AudioManager : MonoBehaviour
     internal void MuteGamePlayWhenAudioIsStopped()
     {
         bool muteMusic;
-        if ((int)Game.musicMuted == 1)
+        if (Game.musicMuted == 1)
         {
             muteMusic = false;
         }
@@ -161,7 +161,7 @@ public class AudioManager : MonoBehaviour
     internal void MuteGamePlay()
     {
         bool muteMusic;
-        if ((int)Game.musicMuted == 1)
+        if (Game.musicMuted == 1)
         {
             muteMusic = true;
         }
@@ -182,7 +182,7 @@ public class AudioManager : MonoBehaviour
     internal void UnmuteMuteGamePlay()
     {
         bool muteMusic;
-        if ((int)Game.musicMuted == 1)
+        if (Game.musicMuted == 1)
         {
             muteMusic = false;
         }

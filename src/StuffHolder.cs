@@ -123,8 +123,8 @@ public class StuffHolder : MonoBehaviour
 		carPosition.gameObject.SetActive (false);
 		int carIndex = Game.currentCarIndex;
 		string carName = "Garage Cars/N" + GameVariables.carSequence[carIndex];
-		GameObject carOb = (Resources.Load (carName) as GameObject) as GameObject;
-		carObject = Instantiate (carOb) as GameObject;
+		GameObject carOb = Resources.Load (carName) as GameObject;
+		carObject = Instantiate (carOb);
 		// The car is parented to the menu objects, so hiding them hides the car too.
 		carObject.transform.parent = mainMenuObjects.transform;
 		carObject.transform.localPosition = carPosition.localPosition;
@@ -133,7 +133,7 @@ public class StuffHolder : MonoBehaviour
 		carObject.transform.localScale = Vector3.one * 2;
 
 		// Shared material, so the colour applies to every renderer that uses it.
-		Material mat = carObject.transform.Find ("Car_Body").GetComponent<MeshRenderer> ().sharedMaterial as Material;
+		Material mat = carObject.transform.Find ("Car_Body").GetComponent<MeshRenderer> ().sharedMaterial;
 		mat.SetColor ("_Color_Temp", GameVariables.gvCarColor);
 		mat.SetColor ("_Color", GameVariables.gvCarColor);
 		foreach (string wheel in new[] { "Wheel_FL", "Wheel_FR", "Wheel_RR", "Wheel_RL" })
