@@ -58,9 +58,7 @@ public class FollowWaypoint : MonoBehaviour
     {
         Vector3 relative = (currentTargetPoint.transform.position - myTransform.position);
         relative.y = 0;
-        Quaternion rot = Quaternion.LookRotation(relative);
-
-        return rot;
+        return Quaternion.LookRotation(relative);
     }
 
     Quaternion WheelRotation(Transform mWheel)
@@ -68,8 +66,6 @@ public class FollowWaypoint : MonoBehaviour
         Vector3 relative = (currentTargetPoint.transform.position - mWheel.position);
         relative.y = 0;
         // Aims the wheel at the target on the ground plane using the game's world up direction.
-        Quaternion rot = Quaternion.LookRotation(relative, GlobalControl.worldUpDir);
-
-        return rot;
+        return Quaternion.LookRotation(relative, GlobalControl.worldUpDir);
     }
 }

@@ -51,7 +51,6 @@ public class GarageCarProperty : MonoBehaviour {
 		int gPos = car.IndexOf ("g");
 		int pPos = car.IndexOf ("p");
 		int wPos = car.IndexOf ("w");
-		int leng = car.Length;
 
 		int rc = cPos - rPos - 1;
 		wheelsLockedID = new int[rc];
@@ -69,7 +68,6 @@ public class GarageCarProperty : MonoBehaviour {
 			paintLockedID[i] = int.Parse(car[i + cPos + 1].ToString ());
 		}
 		StringBuilder newCarData = new StringBuilder ();
-		int hg = gPos - hPos - 1;
 		while(hPos < gPos - 1)
 		{
 			newCarData.Append(car[hPos+1].ToString ());
@@ -79,7 +77,6 @@ public class GarageCarProperty : MonoBehaviour {
 		// back under the same culture.
 		healthValue = float.Parse (newCarData.ToString ());
 
-		int gp = pPos - gPos - 1;
 		newCarData.Length = 0;
 		while(gPos < pPos - 1)
 		{
@@ -88,7 +85,6 @@ public class GarageCarProperty : MonoBehaviour {
 		}
 		gearValue = float.Parse (newCarData.ToString ());
 
-		int pw = wPos - pPos - 1;
 		newCarData.Length = 0;
 		while(pPos < wPos - 1)
 		{
@@ -96,7 +92,6 @@ public class GarageCarProperty : MonoBehaviour {
 			pPos++;
 		}
 		currentPaintID = int.Parse (newCarData.ToString ());
-		int w = car.Length - wPos - 1;
 		newCarData.Length = 0;
 		while(wPos < car.Length - 1)
 		{

@@ -607,13 +607,11 @@ public class GarageScreenScript : MonoBehaviour
 	float TranslatedValueForSpeed(float mValue)
 	{
 		// Maps a gear ratio to a 0..1 slider value: ratio 0 gives 1, ratio 3 gives 0.
-		float temps = mValue/3;
-		return 1-temps;
+		return 1-mValue/3;
 	}
 	float ConvertMaxHealthValue(float mValue)
 	{
-		float temps = mValue/100;
-		return temps;
+		return mValue/100;
 	}
 
 	void OnDestroy()

@@ -76,8 +76,7 @@ public class MiniMapScript : MonoBehaviour {
 		}
 
 		// Keeps the direction but caps the length at 64, whatever the rect size.
-		Vector2 clampPoint = Vector2.ClampMagnitude (point, 64);
-		return clampPoint;
+		return Vector2.ClampMagnitude (point, 64);
         
     }
 

@@ -4,10 +4,6 @@ public class NewDamageReceiverPolice : MonoBehaviour
 {
     private PoliceCarController vp;
 
-    public NewDamageReceiverPolice()
-    {
-    }
-
     void Awake()
     {
         vp = gameObject.GetComponent<PoliceCarController>();

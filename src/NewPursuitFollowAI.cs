@@ -360,8 +360,7 @@ public class NewPursuitFollowAI : MonoBehaviour
                     // The search reruns when something on viewBlockMask lies between car and
                     // point. While that lasts beyond 8 units it reruns every frame, each pass
                     // visiting every waypoint.
-                    bool linecast = !Physics.Linecast(tr.position, targetPoint.transform.position, viewBlockMask);
-                    if (!linecast)
+                    if (Physics.Linecast(tr.position, targetPoint.transform.position, viewBlockMask))
                     {
                         getNextTargetPoint();
                         targetSET = true;
@@ -490,9 +489,7 @@ public class NewPursuitFollowAI : MonoBehaviour
         }
 
         // If start is the destination, its hCost is 0 and start itself is returned.
-        VehicleWaypoint nextPoint = getShortestPath(start, start); //getting the next possible waypoint based on a* algorithm/
-        targetPoint = nextPoint;
-        return;
+        targetPoint = getShortestPath(start, start); //getting the next possible waypoint based on a* algorithm/
     }
 
     // Finds the shortest path to a node with gCost and hCost

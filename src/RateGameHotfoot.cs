@@ -3,8 +3,7 @@ using UnityEngine;
 public class RateGameHotfoot : MonoBehaviour {
 	public void RateNow(){
 		AudioManager.instance.buttonClickSound.Play();
-		string url = string.Empty;
-		url = "https://play.google.com/store/apps/details?id=com.velrinor.hotfoot2";
+		string url = "https://play.google.com/store/apps/details?id=com.velrinor.hotfoot2";
 		
 		Application.OpenURL (url);
 		
@@ -16,8 +15,7 @@ public class RateGameHotfoot : MonoBehaviour {
 	/// </summary>
 	public static void RateNowStatic(){
 		AudioManager.instance.buttonClickSound.Play();
-		string url = string.Empty;
-		url = "https://play.google.com/store/apps/details?id=com.velrinor.hotfoot2";
+		string url = "https://play.google.com/store/apps/details?id=com.velrinor.hotfoot2";
 		
 		Application.OpenURL (url);
 		

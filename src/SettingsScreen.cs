@@ -95,8 +95,7 @@ public class SettingsScreen : MonoBehaviour
     public void BtnMoreGames()
     {
         AudioManager.instance.buttonClickSound.Play();
-        string link = string.Empty;
-            link = "https://play.google.com/store/search?q=pub:EXAMPLESTUDIO";
+        string link = "https://play.google.com/store/search?q=pub:EXAMPLESTUDIO";
         Application.OpenURL(link);
     }
 

@@ -38,8 +38,7 @@ public class SocialDemo : MonoBehaviour
 
     public static void captureScreenShotCallback(byte[] data)
     {
-        string link = string.Empty;
-        link = "https://play.google.com/store/apps/details?id=com.example.hotfoot2";
+        string link = "https://play.google.com/store/apps/details?id=com.example.hotfoot2";
         // Sends the captured PNG with the share text that includes the store link.
         SocialManager.Share(data, "ReignSocialImage", " Playing this awesome car game, HotFoot - City Racer. Try it: " + link, "HootFoot", "Awesome Game", SocialShareDataTypes.Image_PNG);
     }

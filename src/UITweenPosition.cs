@@ -80,9 +80,7 @@ public class UITweenPosition : MonoBehaviour
         // about 67 fixed steps, around 1.3 s at the default 0.02 s fixed step.
         timer += (unitTime) * (1 / duration);
 		timer = Mathf.Clamp01(timer);
-		Vector3 temp = myTransform.anchoredPosition;
-        temp = startPosition + deltaPosition * curve.Evaluate(timer);
-        myTransform.anchoredPosition = temp;
+        myTransform.anchoredPosition = startPosition + deltaPosition * curve.Evaluate(timer);
 		if (timer>=1)
 		{
 			move = false;

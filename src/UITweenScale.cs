@@ -35,9 +35,7 @@ public class UITweenScale : MonoBehaviour {
 		// finishes on the first frame.
 		timer += (Time.deltaTime) * (1 / duration);
 		timer = Mathf.Clamp01(timer);
-		Vector3 temp = myTransform.localScale;
-		temp = fromScale + deltaScale * curve.Evaluate(timer);
-		myTransform.localScale = temp;
+		myTransform.localScale = fromScale + deltaScale * curve.Evaluate(timer);
 		if (timer >= 1)
 		{
 			canScale = false;
