@@ -72,7 +72,7 @@ public class GameManager : MonoBehaviour
         // the rounded total time in the level.
         if (LevelsMissionManager.instance.currentMission == 14)
         {
-            ScreenHandlerGameplay.instance.EnableLeaderbaordSceen();
+            ScreenHandlerGameplay.instance.EnableLeaderboardScreen();
             int scoreInt = Mathf.RoundToInt(GameTimer.instance.TotalTimeInLevel);
             float value = DamageReceiver.instance.healthBar.value;
             // An empty health bar means a crash, anything else means time ran out.
@@ -86,7 +86,7 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            ScreenHandlerGameplay.instance.EnableGameoverSceen();
+            ScreenHandlerGameplay.instance.EnableGameoverScreen();
         }
         if (Game.adsRemoved == 0)
         {
@@ -148,7 +148,7 @@ public class GameManager : MonoBehaviour
 
     internal void PauseGame()
     {
-        ScreenHandlerGameplay.instance.EnablePauseSceen();
+        ScreenHandlerGameplay.instance.EnablePauseScreen();
         // Skips the state change when no previous state is recorded, but the time freeze and mute
         // below still happen.
         if(Game.lastState != GameState.None)

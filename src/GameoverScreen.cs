@@ -153,7 +153,7 @@ public class GameoverScreen : MonoBehaviour
             else
                 Game.selectedMission--;
         }
-        ScreenHandlerGameplay.instance.EnableLoadingSceen();
+        ScreenHandlerGameplay.instance.EnableLoadingScreen();
         // The click sound is played after the load call; it still plays because the AudioManager
         // persists across scenes.
         Application.LoadLevel(Application.loadedLevel);
@@ -164,7 +164,7 @@ public class GameoverScreen : MonoBehaviour
 
     public void ButtonQuit()
     {
-        ScreenHandlerGameplay.instance.EnableGameQuitSceen();
+        ScreenHandlerGameplay.instance.EnableGameQuitScreen();
     }
 
     public void ButtonMainMenu()
@@ -173,7 +173,7 @@ public class GameoverScreen : MonoBehaviour
         {
             Game.currentScreen = GameScreens.StageSelect;
         }
-        ScreenHandlerGameplay.instance.EnableLoadingSceen();
+        ScreenHandlerGameplay.instance.EnableLoadingScreen();
         Application.LoadLevel("MainMenu");
         AudioManager.instance.buttonClickSound.Play();
     }
@@ -188,7 +188,7 @@ public class GameoverScreen : MonoBehaviour
             Game.currentScreen = GameScreens.StageSelect;
             return;
         }
-        ScreenHandlerGameplay.instance.EnableLoadingSceen();
+        ScreenHandlerGameplay.instance.EnableLoadingScreen();
        Application.LoadLevel(Application.loadedLevel);
         AudioManager.instance.buttonClickSound.Play();
     }
@@ -218,7 +218,7 @@ public class GameoverScreen : MonoBehaviour
 
     public void ButtonGarageScreen()
     {
-        ScreenHandlerGameplay.instance.EnableLoadingSceen();
+        ScreenHandlerGameplay.instance.EnableLoadingScreen();
         Application.LoadLevel("MainMenu");
         AudioManager.instance.buttonClickSound.Play();
         Game.currentScreen = GameScreens.Garage;

@@ -81,7 +81,7 @@ public class HudScreen : MonoBehaviour {
 	}
 
 	public void ButtonRestart () {
-		ScreenHandlerGameplay.instance.EnableLoadingSceen ();
+		ScreenHandlerGameplay.instance.EnableLoadingScreen ();
 		Application.LoadLevel (Application.loadedLevel);
 		AudioManager.instance.buttonClickSound.Play ();
 	}

@@ -140,7 +140,7 @@ public class LeaderboardScreen : MonoBehaviour
 
 	public void ButtonRestart()
 	{
-		ScreenHandlerGameplay.instance.EnableLoadingSceen ();
+		ScreenHandlerGameplay.instance.EnableLoadingScreen ();
 		Application.LoadLevel(Application.loadedLevel);
 		AudioManager.instance.buttonClickSound.Play();
 		Resources.UnloadUnusedAssets ();
@@ -148,12 +148,12 @@ public class LeaderboardScreen : MonoBehaviour
 	
 	public void ButtonQuit()
 	{
-		ScreenHandlerGameplay.instance.EnableGameQuitSceen();
+		ScreenHandlerGameplay.instance.EnableGameQuitScreen();
 	}
 	
 	public void ButtonMainMenu()
 	{
-		ScreenHandlerGameplay.instance.EnableLoadingSceen();
+		ScreenHandlerGameplay.instance.EnableLoadingScreen();
 		Application.LoadLevel("MainMenu");
 		AudioManager.instance.buttonClickSound.Play();
 	}

@@ -38,7 +38,7 @@ public class PauseScreen : MonoBehaviour {
 	public void BtnMainMenu () {
 		OnBackButtonPressed ();
 		Application.LoadLevel ("MainMenu");
-		ScreenHandlerGameplay.instance.EnableLoadingSceen ();
+		ScreenHandlerGameplay.instance.EnableLoadingScreen ();
 		// The time scale is reset because pausing may have changed it and it carries into the next
 		// scene.
 		Time.timeScale = Game.timeScaleInGame;
@@ -47,7 +47,7 @@ public class PauseScreen : MonoBehaviour {
 
 	public void BtnRestartGame () {
 		OnBackButtonPressed ();
-		ScreenHandlerGameplay.instance.EnableLoadingSceen ();
+		ScreenHandlerGameplay.instance.EnableLoadingScreen ();
 		Application.LoadLevel (Application.loadedLevelName);
 		Time.timeScale = Game.timeScaleInGame;
 
@@ -71,6 +71,6 @@ public class PauseScreen : MonoBehaviour {
 	/// Closing the pause screen in any way brings the HUD back.
 	/// </summary>
 	void OnDisable () {
-		ScreenHandlerGameplay.instance.EnableGameplayHUDSceen ();
+		ScreenHandlerGameplay.instance.EnableGameplayHUDScreen ();
 	}
 }

@@ -77,19 +77,19 @@ public class ScreenHandlerGameplay : MonoBehaviour {
 		}
 	}
 
-	internal void EnableGameplayHUDSceen () {
+	internal void EnableGameplayHUDScreen () {
 		hudScreen.SetActive (true);
 	}
 
-	internal void EnablePauseSceen () {
+	internal void EnablePauseScreen () {
 		pauseScreen.SetActive (true);
 	}
 
-	internal void EnableGameoverSceen () {
+	internal void EnableGameoverScreen () {
 		gameOverScreen.SetActive (true);
 	}
 
-	internal void EnableLoadingSceen () {
+	internal void EnableLoadingScreen () {
 		loadingScreen.SetActive (true);
 		// Random.Range with ints excludes the upper bound, so any hint can be picked. An empty
 		// array would throw.
@@ -97,11 +97,11 @@ public class ScreenHandlerGameplay : MonoBehaviour {
 		loadingScreen.GetComponent<GarageFrameProperty>().SetTextValue(mHint);
 	}
 
-	internal void EnableLeaderbaordSceen () {
+	internal void EnableLeaderboardScreen () {
 		leaderBoardSCreen.SetActive (true);
 	}
 
-	internal void EnableGameQuitSceen () {
+	internal void EnableGameQuitScreen () {
 		quitScreen.SetActive (true);
 	}
 
